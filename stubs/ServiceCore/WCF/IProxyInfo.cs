@@ -1,0 +1,16 @@
+// Replacement of the outside library ServiceCore, written from its callers in 004_MedStaff/src/ARM.
+namespace ServiceCore.WCF
+{
+    /// <summary>
+    /// Параметры прокси-сервера (реализует MedStaff.ARM.NetworkSettings).
+    /// </summary>
+    public interface IProxyInfo
+    {
+        bool UseProxy { get; }
+        string ProxyHost { get; }
+        int ProxyPort { get; }
+        bool UseProxyAuthentication { get; }
+        string ProxyUserName { get; }
+        string ProxyPassword { get; }
+    }
+}
