@@ -36,7 +36,7 @@ namespace KladrSupport
 
         public string Name { get; set; }
 
-        public long? ParentType { get; set; }
+        public int? ParentType { get; set; }
 
         public override string ToString()
         {

@@ -7,7 +7,7 @@ dotnet build MedStaff.slnx -nologo -v q -clp:ErrorsOnly || exit 1
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 passed=0; failed=0; rc=0
-for proj in tests/*/*.csproj; do
+for proj in $(dotnet sln MedStaff.slnx list | tr '\\' / | grep "^tests/.*\.csproj$"); do
   name=$(basename "$proj" .csproj)
   dll="$(dirname "$proj")/bin/$name/Debug/$name.dll"
   out=$(cd "$(dirname "$dll")" && MONO_IOMAP=all xvfb-run -a mono "$runner" "$name.dll" -noshadow -parallel none 2>&1) || rc=1

@@ -952,7 +952,7 @@ namespace MedStaff.Domain
                 flagEdu &= EmployeePostGraduateEducation == null || EmployeePostGraduateEducation.Count == 0;
                 flagEdu &= EmployeeSertificateEducation == null || EmployeeSertificateEducation.Count == 0;
                 flagEdu &= EmployeeRetrainment == null || EmployeeRetrainment.Count == 0;
-                flagEdu &= EmployeeSertificateEducation == null || EmployeeSertificateEducation.Count == 0;
+                flagEdu &= EmployeeSkillImprovement == null || EmployeeSkillImprovement.Count == 0;
                 flagEdu &= EmployeeQualification == null || EmployeeQualification.Count == 0;
 
                 // Проверка, что у сотрудника есть свои трудовые записи
@@ -1083,7 +1083,7 @@ namespace MedStaff.Domain
                 flagEdu &= EmployeePostGraduateEducation == null || EmployeePostGraduateEducation.Count == 0;
                 flagEdu &= EmployeeSertificateEducation == null || EmployeeSertificateEducation.Count == 0;
                 flagEdu &= EmployeeRetrainment == null || EmployeeRetrainment.Count == 0;
-                flagEdu &= EmployeeSertificateEducation == null || EmployeeSertificateEducation.Count == 0;
+                flagEdu &= EmployeeSkillImprovement == null || EmployeeSkillImprovement.Count == 0;
                 flagEdu &= EmployeeQualification == null || EmployeeQualification.Count == 0;
 
                 // Проверка, что у сотрудника есть свои трудовые записи

@@ -21,7 +21,14 @@ namespace MedStaff.Domain
         Value = 1,
         Link,
         List,
-        Class
+        Class,
+        // Имена, которыми те же виды называют экспорт в Excel и штрихкод
+        Box = Value,
+        Simple = Value,
+        Reference = Link,
+        Collection = List,
+        Structure = Class,
+        Complex = Class
     }
 
     /// <summary>
@@ -169,6 +176,8 @@ namespace MedStaff.Domain
         /// Set explicitly to 120, so it does not take the next implicit number.
         /// </summary>
         ВОдномИзАдресовПочтовыйИндексУказанНеВерно = 120,
+        ВОдномИзАдресовНеУказанКодКЛАДР,
+        DismissalWithoutStaffEntryClose,
     }
 
     public interface IErrorWriter

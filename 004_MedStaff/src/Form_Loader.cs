@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using MedStaff.Dictionaries;
-using MSData.Repositories;
 
 namespace MedStaff
 {
@@ -158,9 +157,9 @@ namespace MedStaff
             }
 
 
-            // Extraction runs only when KladrUpToDate returns true. Otherwise the splash closes
-            // right after the dictionaries load.
-            if (_kladrVersionManager.KladrUpToDate())
+            // Extraction runs only when the shipped KLADR set is not unpacked yet. Otherwise the
+            // splash closes right after the dictionaries load.
+            if (!_kladrVersionManager.KladrUpToDate())
             {
                 this.backgroundWorkerExtract.RunWorkerAsync();
             }

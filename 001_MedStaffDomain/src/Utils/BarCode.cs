@@ -69,5 +69,28 @@ namespace MedStaff.Domain.Utils
             get { return iEncode; }
             set { iEncode = value; }
         }
+
+        /// <summary>
+        /// Текстовый идентификатор (то же, что Tag)
+        /// </summary>
+        public string PreAmbule
+        {
+            get { return iTag; }
+            set { iTag = value; }
+        }
+
+        /// <summary>
+        /// Тип элемента (то же, что Type)
+        /// </summary>
+        public ElementType ElType
+        {
+            get { return iType; }
+            set { iType = value; }
+        }
+
+        /// <summary>
+        /// Признак пропуска элемента
+        /// </summary>
+        public Boolean Ignore { get; set; }
     }
 }

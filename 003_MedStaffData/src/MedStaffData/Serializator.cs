@@ -91,7 +91,7 @@ namespace MedStaff.Serialization
             }
         }
 
-        public static void ListXmlDeserialize<T>(out List<T> list, string Obj, string fileName)
+        public static void ListXmlDeserialize<T>(ref List<T> list, string Obj, string fileName)
         {
             System.IO.Stream myFileStream = null;
             try
@@ -138,7 +138,7 @@ namespace MedStaff.Serialization
                 memStream = new MemoryStream();
                 mySerializer.Serialize((Stream)memStream, list);
 
-                decimal listSize = Math.Ceiling((decimal)(memStream.Length / (7 * 1024 * 1024)));
+                decimal listSize = Math.Ceiling((decimal)memStream.Length / (7 * 1024 * 1024));
                 memStream.Close();
 
                 if (listSize > 1)
@@ -175,7 +175,7 @@ namespace MedStaff.Serialization
                 // колько занимает список, если его сериализовать
                 memStream = new MemoryStream();
                 mySerializer.Serialize((Stream)memStream, list);
-                decimal listSize = Math.Ceiling((decimal)(memStream.Length / (7 * mbyte * mbyte)));
+                decimal listSize = Math.Ceiling((decimal)memStream.Length / (7 * mbyte * mbyte));
                 memStream.Close();
 
                 if (listSize > 1)
