@@ -34,8 +34,10 @@ namespace MedStaffBusiness.Excel
             {
                 workbook.GetType().InvokeMember("Close", BindingFlags.InvokeMethod, null, workbook, null);
                 // Releases the COM reference so the spreadsheet process can exit after Quit. The
-                // forced full collection clears any wrappers still holding it.
-                Marshal.ReleaseComObject(workbook);
+                // forced full collection clears any wrappers still holding it. A stand-in that is
+                // not a COM object has no reference to release.
+                if (Marshal.IsComObject(workbook))
+                    Marshal.ReleaseComObject(workbook);
                 GC.GetTotalMemory(true);
             }
         }
