@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using KladrSupport;
-using MedStaff.DataClasses;
 using System.Drawing.Printing;
 using MedStaff.Domain;
 using System.Collections.Generic;

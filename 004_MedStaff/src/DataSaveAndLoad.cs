@@ -2,10 +2,8 @@ using System;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 using KladrSupport;
-using MedStaff.DataClasses;
 using MedStaff.Domain;
 using System.Windows.Forms;
-using MedStaffNewDomain.BaseClasses;
 using MedStaff.Dictionaries;
 using System.ComponentModel;
 

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using MedStaff.DataClasses;
-using MedStaff.Reports;
 using MedStaff.Domain;
 using MedStaff.Dictionaries;
 

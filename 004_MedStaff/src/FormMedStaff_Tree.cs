@@ -4,9 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using MedStaff.Dictionaries;
-using MedStaff.Pharmacy;
 using System.Reflection;
-using MedStaffBusiness.Common;
 
 namespace MedStaff
 {

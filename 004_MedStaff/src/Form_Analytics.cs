@@ -6,7 +6,6 @@ namespace MedStaff
     using System.IO;
     using System.Text;
     using System.Windows.Forms;
-    using MedStaff.Common;
     using MedStaff.Dictionaries;
     using MedStaff.Domain;
     using MedStaff.Logging;

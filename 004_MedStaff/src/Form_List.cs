@@ -4,7 +4,6 @@ namespace MedStaff
     using System.Collections.Generic;
     using System.Windows.Forms;
     using System.Drawing;
-    using MedStaff.Common;
     using System.Reflection;
 
 	/// <summary>
@@ -14,10 +13,12 @@ namespace MedStaff
 	public class Form_List<T> : Form
 	{
         IList<T> m_MyList;
-		public Form_List(string name, IList<T> MyList)
+		public Form_List(string name, IList<T> MyList, object value = null)
 		{
 			InitializeComponent();
 			Text = name;
+			val = value;
+			this.Shown += new EventHandler(Form_List_Shown);
 
             grid1.DataSource = MyList;
             // The grid makes columns from T's public properties, so every column except "Name" is
@@ -34,6 +35,23 @@ namespace MedStaff
 		}
 
         object m_SelectedItem;
+        object val;
+
+        /// <summary>
+        /// Выделяет строку с тем же ID, что у переданного значения
+        /// </summary>
+        private void Form_List_Shown(object sender, EventArgs e)
+        {
+            if (val == null) return;
+            object id = typeof(T).GetProperty("ID").GetValue(val, null);
+            foreach (DataGridViewRow row in grid1.Rows)
+                if (id.Equals(typeof(T).GetProperty("ID").GetValue(row.DataBoundItem, null)))
+                {
+                    grid1.CurrentCell = row.Cells["Name"];
+                    break;
+                }
+        }
+
         /// <summary>
         /// Null until a row is chosen.
         /// </summary>

@@ -1212,6 +1212,7 @@ namespace MedStaff
 					if(obj != null && obj.TestConnection())
 					{
 						this.toolStripStatusLabel12.Enabled = true;
+						this.toolStripStatusLabel12.Visible = true;
 					}
 					else
 					{
@@ -1381,6 +1382,7 @@ namespace MedStaff
 
 				/// Кол-во страниц
 				p_total = Math.Ceiling(EmployeeList.Count/p_by);
+				if(p_now > p_total) p_now = p_total;
 				Initialize = Initialize;
 				SystemLoggin.Write(@"Employee data loaded...");
 			}
@@ -2734,6 +2736,7 @@ namespace MedStaff
 							}
 							else
 							{
+								selectedList.Remove(iter);
 								MessageBox.Show(@"Карточка сотрудника " + EmployeeList[iter].FIO + @" заблокирована", @"Внимание"
 									, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 							}
@@ -2859,7 +2862,7 @@ namespace MedStaff
                 DataRowView dsv = (DataRowView)bs[index];
 				int iter = Converter.GetIndex<Employee>(SystemVariables.MainForm.EmployeeList, dsv.Row["ID"].ToString());
 				Employee selectedWorker = SystemVariables.MainForm.EmployeeList[iter];
-				System.Diagnostics.Process.Start("explorer.exe", Html.HtmlBuilder.Generate(selectedWorker));
+				System.Diagnostics.Process.Start("explorer.exe", "\"" + Html.HtmlBuilder.Generate(selectedWorker) + "\"");
 			}
 		}
 

@@ -6,11 +6,9 @@ using System.Windows.Forms;
 using MedStaffBusiness;
 using MedStaff.Dictionaries;
 using MedStaff.Serialization;
-using MSData;
 using KLADRDictionary;
 using KladrSupport;
 
-using Utilites;
 using MedStaff.Logging;
 
 namespace MedStaff
@@ -93,7 +91,7 @@ namespace MedStaff
             // below live in.
             CreateDirectories();
 
-            var localFile = SystemPath + @"Data.dat";
+            var localFile = SystemVariables.CommonApplicationDataFolder + @"Data.dat";
             // The running assembly version is handed to the authenticator.
             var currentAppVersion = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
             var authenticator = new Authenticator(localFile, new SystemAdapter(), currentAppVersion);

@@ -162,7 +162,7 @@ namespace MedStaff.ARM
                     {
                         if((lv.Build == -1 ? 0 : lv.Build) == (_currentARMVersion.Build == -1 ? 0 : _currentARMVersion.Build))
                         {
-                            if((lv.Revision == -1 ? 0 : lv.Revision) != (_currentARMVersion.Revision == -1 ? 0 : _currentARMVersion.Revision))
+                            if((lv.Revision == -1 ? 0 : lv.Revision) > (_currentARMVersion.Revision == -1 ? 0 : _currentARMVersion.Revision))
                                 return true;
                         }
                         else

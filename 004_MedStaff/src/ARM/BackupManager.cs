@@ -1,6 +1,5 @@
 using ARMCore;
 using MedStaff.ARM.Domain;
-using MedStaff.ARM.Helpers;
 using ServiceCore.Helpers;
 using System;
 using System.Collections.Generic;

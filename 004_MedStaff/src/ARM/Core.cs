@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using ARMCore;
 using MedStaff.ARM.Database;
 using MedStaff.ARM.Domain;
-using MedStaff.ARM.Old;
 using MedStaff.ARM.UI;
 using MedStaff.ARM.Valid;
 using ServiceCore.Extensions.Reflection;
@@ -109,7 +108,7 @@ namespace MedStaff.ARM
 				ShowInTaskbar = true,
 				WindowStartupLocation = WindowStartupLocation.CenterScreen,
 				UserSettings = result,
-				UISettings = GetUISettings()
+				UISettings = this.GetUISettings()
 			}; 
 			// A false or null result, from cancelling or closing the window, makes this method
 			// return null.
@@ -146,6 +145,8 @@ namespace MedStaff.ARM
 					p.SetHeader("Загрузка данных штатного расписания");
 					p.SetProgress(0);
 					LoadStaff();
+					// Ставки и справочники штатного расписания, по которым проверяются кадровые записи
+					StaffData.Instance.Update();
 					p.SetProgress(100);
 					// Each word is passed in three forms, ordered as for counts like 5, 1 and 3.
 					Log("Всего {0} {1} {2} и {3} {4} штатного расписания.", 
@@ -208,7 +209,11 @@ namespace MedStaff.ARM
         /// </summary>
         public void PrepareExport()
         {
-
+			// Карточки дополняются недостающими частями, штатное расписание упорядочивается
+			if (Employees != null)
+				Employees.ForEach(Helper.PrepareEmployee);
+			if (Staff != null)
+				StaffData.Instance.SortStaff(Staff);
         }
 
 		private Random rnd = new Random();

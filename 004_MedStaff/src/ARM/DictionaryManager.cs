@@ -6,7 +6,6 @@ using System.Resources;
 
 using ARMCore;
 
-using MedStaff.ARM.Year2010;
 using ARMCore.UI.Controls;
 
 namespace MedStaff.ARM

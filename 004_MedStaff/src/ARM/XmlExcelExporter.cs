@@ -4,9 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using ServiceCore.Excel.Spreadsheet;
-using MedStaff.ARM.Common;
 using MedStaff.ARM.Domain;
-using MedStaff.NSI;
 
 namespace MedStaff.ARM
 {

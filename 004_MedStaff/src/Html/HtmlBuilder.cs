@@ -50,7 +50,9 @@ namespace MedStaff.Html
                 bitmap = GenerateBitmap(code, 2, 2);
                 // Image files are named by employee id and piece number, starting at 1, so a new
                 // card overwrites the earlier files for the same employee.
-                bitmap.Save(SystemVariables.CommonApplicationDataFolder + "temp\\" + emp.ID + "_" + index + ".gif", ImageFormat.Gif);
+                // Saved through a FileStream, so the path goes through the same file layer as the page.
+                using (FileStream gif = File.Create(SystemVariables.CommonApplicationDataFolder + "temp\\" + emp.ID + "_" + index + ".gif"))
+                    bitmap.Save(gif, ImageFormat.Gif);
                 s.AppendFormat("<div style=\"text-align:left;padding-bottom:10px;\"><img src=\"{0}\" /></div>", SystemVariables.CommonApplicationDataFolder + "temp\\" + emp.ID + "_" + index + ".gif");
                 ++index;
             }

@@ -9,6 +9,8 @@ namespace MedStaff.Utils
 
     using MedStaff.Dictionaries;
 
+    using KladrSupport;
+
     /// <summary>
     /// Copies records between the MSData data-layer types and the same-named MedStaff screen types,
     /// and fills and edits DataTables by reflection.
@@ -18,8 +20,9 @@ namespace MedStaff.Utils
 
         /// <summary>
         /// Fields are copied by hand, and Terr and UZ are rebuilt as new objects, so the result
-        /// shares none of these nested objects with src. A null Terr, UZ, LPULevel or Nomen stays
-        /// null. A field added to User must be added here and in MigrateUserBack.
+        /// shares none of these nested objects with src. A null Terr, UZ, LPULevel, Nomen,
+        /// Municipality or KladrMunicipality stays null. A field added to User must be added here
+        /// and in MigrateUserBack.
         /// </summary>
         public static User MigrateUser(MSData.User src)
         {
@@ -43,9 +46,12 @@ namespace MedStaff.Utils
                     ID = src.UZ.ID,
                     INN = src.UZ.INN,
                     KPP = src.UZ.KPP,
+                    OGRN = src.UZ.OGRN,
                     LPULevel = src.UZ.LPULevel != null ? new Dictionaries.Level{ID = src.UZ.LPULevel.ID,Name = src.UZ.LPULevel.Name,Parent = src.UZ.LPULevel.Parent} : null,
                     Name = src.UZ.Name,
-                    Nomen = src.UZ.Nomen != null ? new Nomenclature{ID = src.UZ.Nomen.ID,Name = src.UZ.Nomen.Name,Parent = src.UZ.Nomen.Parent} : null
+                    Nomen = src.UZ.Nomen != null ? new Nomenclature{ID = src.UZ.Nomen.ID,Name = src.UZ.Nomen.Name,Parent = src.UZ.Nomen.Parent} : null,
+                    Municipality = src.UZ.Municipality != null ? new KLADR { ID = src.UZ.Municipality.ID, Name = src.UZ.Municipality.Name, Parent = src.UZ.Municipality.Parent } : null,
+                    KladrMunicipality = src.UZ.KladrMunicipality != null ? (Kladr)SubMigrate(src.UZ.KladrMunicipality, typeof(Kladr)) : null
                 };
             }
             return user;
@@ -73,9 +79,12 @@ namespace MedStaff.Utils
                     ID = src.UZ.ID,
                     INN = src.UZ.INN,
                     KPP = src.UZ.KPP,
+                    OGRN = src.UZ.OGRN,
                     LPULevel = src.UZ.LPULevel != null ? new MSData.Level { ID = src.UZ.LPULevel.ID, Name = src.UZ.LPULevel.Name, Parent = src.UZ.LPULevel.Parent } : null,
                     Name = src.UZ.Name,
-                    Nomen = src.UZ.Nomen != null ? new MSData.Nomenclature { ID = src.UZ.Nomen.ID, Name = src.UZ.Nomen.Name, Parent = src.UZ.Nomen.Parent } : null
+                    Nomen = src.UZ.Nomen != null ? new MSData.Nomenclature { ID = src.UZ.Nomen.ID, Name = src.UZ.Nomen.Name, Parent = src.UZ.Nomen.Parent } : null,
+                    Municipality = src.UZ.Municipality != null ? new KLADR { ID = src.UZ.Municipality.ID, Name = src.UZ.Municipality.Name, Parent = src.UZ.Municipality.Parent } : null,
+                    KladrMunicipality = src.UZ.KladrMunicipality != null ? (Kladr)SubMigrate(src.UZ.KladrMunicipality, typeof(Kladr)) : null
                 };
             }
             return user;
@@ -116,9 +125,10 @@ namespace MedStaff.Utils
             {
                 if (propertyInfo.CanRead && propertyInfo.CanWrite)
                 {
-                    // Values of these types are assigned as they are. string is a class, so it
-                    // must be caught here before the class branch. Value types not listed, such as
-                    // decimal, double or enums, match no branch and are silently not copied.
+                    // Values of these types, and of every other value type (decimal, double,
+                    // enums), are assigned as they are; an enum goes over by its number, as the
+                    // two sides declare their own enum types (CopyValue). string is a class, so it
+                    // must be caught here before the class branch.
                     if ( //Для максимума типов применим простой тупой метод, он быстрее
                             propertyInfo.PropertyType == typeof (Nullable<bool>) || 
                             propertyInfo.PropertyType == typeof (bool) ||
@@ -129,12 +139,12 @@ namespace MedStaff.Utils
                             propertyInfo.PropertyType == typeof (Nullable<int>) ||
                             propertyInfo.PropertyType == typeof(Guid) ||
                             propertyInfo.PropertyType==typeof(DateTime) ||
-                            propertyInfo.PropertyType == typeof(Nullable<DateTime>)
-                            
+                            propertyInfo.PropertyType == typeof(Nullable<DateTime>) ||
+                            propertyInfo.PropertyType.IsValueType
                         )
                     {
                         object value = typeof (Employee).GetProperty(propertyInfo.Name).GetValue(src, null);
-                        typeof (MSData.Employee).GetProperty(propertyInfo.Name).SetValue(emp, value, null);
+                        typeof (MSData.Employee).GetProperty(propertyInfo.Name).SetValue(emp, CopyValue(value, typeof (MSData.Employee).GetProperty(propertyInfo.Name).PropertyType), null);
                     }
                     else
                         if (propertyInfo.PropertyType.IsClass && !propertyInfo.PropertyType.IsGenericType)
@@ -150,7 +160,7 @@ namespace MedStaff.Utils
                             IList listOfValues = (IList)typeof(Employee).GetProperty(propertyInfo.Name).GetValue(src, null);
                             // The new list is assigned only when the source list is non-null. A
                             // null source leaves the destination property untouched.
-                            object listOfDest = typeof(MSData.Employee).GetProperty(propertyInfo.Name).PropertyType.GetConstructor(new Type[0]).Invoke(null);
+                            object listOfDest = NewList(typeof(MSData.Employee).GetProperty(propertyInfo.Name).PropertyType);
                             if (listOfValues != null)
                             {
                                 foreach (object val in listOfValues)
@@ -171,12 +181,16 @@ namespace MedStaff.Utils
             return emp;
         }
         /// <summary>
-        /// The constructor reads SystemVariables.MainForm.CurrentUser.UZ and both speciality lists.
-        /// MainForm, CurrentUser and UZ must all be set before any employee is converted.
+        /// The constructor reads SystemVariables.MainForm.CurrentUser.UZ and both speciality lists;
+        /// CurrentUser and UZ must be set. While the main form is still being built (its
+        /// constructor loads the list with GetList) it is not among the open forms yet, and the
+        /// card is made as employee.xml makes it: with the program's speciality lists and no
+        /// organisation name.
         /// </summary>
         public static Employee Migrate(MSData.Employee src)
         {
-            Employee emp = new Employee(SystemVariables.MainForm.CurrentUser.UZ.Name,SystemVariables.MainForm.SertificateSpecialityList,SystemVariables.MainForm.SpecialityList);
+            Employee emp = SystemVariables.MainForm == null ? new Employee(null, Program.m_SertificateSpecialityList, Program.m_SpecialityList) :
+                new Employee(SystemVariables.MainForm.CurrentUser.UZ.Name,SystemVariables.MainForm.SertificateSpecialityList,SystemVariables.MainForm.SpecialityList);
             // The property set again comes from the screen Employee. A property that exists only
             // on MSData.Employee is never copied.
             System.Reflection.PropertyInfo[] pi = typeof(Employee).GetProperties();
@@ -194,13 +208,13 @@ namespace MedStaff.Utils
                             propertyInfo.PropertyType == typeof(Nullable<int>) ||
                             propertyInfo.PropertyType == typeof(Guid) ||
                             propertyInfo.PropertyType == typeof(DateTime) ||
-                            propertyInfo.PropertyType == typeof(Nullable<DateTime>)
-
+                            propertyInfo.PropertyType == typeof(Nullable<DateTime>) ||
+                            propertyInfo.PropertyType.IsValueType
                         )
                     {
                         object value = typeof(MSData.Employee).GetProperty(propertyInfo.Name).GetValue(src, null);
                         // This overwrites whatever the constructor set for the same property.
-                        typeof(Employee).GetProperty(propertyInfo.Name).SetValue(emp, value, null);
+                        typeof(Employee).GetProperty(propertyInfo.Name).SetValue(emp, CopyValue(value, typeof(Employee).GetProperty(propertyInfo.Name).PropertyType), null);
                     }
                     else
                         if (propertyInfo.PropertyType.IsClass && !propertyInfo.PropertyType.IsGenericType)
@@ -214,7 +228,7 @@ namespace MedStaff.Utils
                         else if (propertyInfo.PropertyType.IsGenericType)
                         {
                             IList listOfValues = (IList)typeof(MSData.Employee).GetProperty(propertyInfo.Name).GetValue(src, null);
-                            object listOfDest = typeof(Employee).GetProperty(propertyInfo.Name).PropertyType.GetConstructor(new Type[0]).Invoke(null);
+                            object listOfDest = NewList(typeof(Employee).GetProperty(propertyInfo.Name).PropertyType);
                             if (listOfValues != null)
                             {
                                 foreach (object val in listOfValues)
@@ -236,8 +250,9 @@ namespace MedStaff.Utils
         }
         /// <summary>
         /// t needs a public parameterless constructor. The properties are taken from the runtime
-        /// type of o, and each read-write one must exist by name on t with an assignable type. The
-        /// recursion follows the object graph, so the graph must have no cycles.
+        /// type of o, and each read-write one must exist by name on t with an assignable type, or
+        /// an enum type with the same numbers. The recursion follows the object graph, so the
+        /// graph must have no cycles.
         /// </summary>
         public static object SubMigrate(object o,Type t)
         {
@@ -257,11 +272,12 @@ namespace MedStaff.Utils
                             propertyInfo.PropertyType == typeof(Nullable<int>) ||
                             propertyInfo.PropertyType == typeof(Guid) ||
                             propertyInfo.PropertyType == typeof(DateTime) ||
-                            propertyInfo.PropertyType == typeof(Nullable<DateTime>)
+                            propertyInfo.PropertyType == typeof(Nullable<DateTime>) ||
+                            propertyInfo.PropertyType.IsValueType
                         )
                     {
                         object value = propertyInfo.GetValue(o, null);
-                        t.GetProperty(propertyInfo.Name).SetValue(dest, value, null);
+                        t.GetProperty(propertyInfo.Name).SetValue(dest, CopyValue(value, t.GetProperty(propertyInfo.Name).PropertyType), null);
                     }
                     else if (propertyInfo.PropertyType.IsClass && !propertyInfo.PropertyType.IsGenericType)
                         {
@@ -274,7 +290,7 @@ namespace MedStaff.Utils
                         else if (propertyInfo.PropertyType.IsGenericType)
                         {
                             IList listOfValues = (IList) propertyInfo.GetValue(o, null);
-                            object listOfDest = t.GetProperty(propertyInfo.Name).PropertyType.GetConstructor(new Type[0]).Invoke(null);
+                            object listOfDest = NewList(t.GetProperty(propertyInfo.Name).PropertyType);
                             if (listOfValues != null)
                             {
                                 foreach (object val in listOfValues)
@@ -292,6 +308,24 @@ namespace MedStaff.Utils
                 }
             return dest;
 
+        }
+
+        /// <summary>
+        /// The value for a property of type t. MSData and the screen types each declare their own
+        /// enums (SexEnum), so an enum value goes over by its number; any other value as it is.
+        /// </summary>
+        private static object CopyValue(object value, Type t)
+        {
+            return t.IsEnum ? Enum.ToObject(t, value) : value;
+        }
+
+        /// <summary>
+        /// A new empty list for a property of type t. A property typed as an interface
+        /// (IList&lt;T&gt;) has no constructor, so a List&lt;T&gt; is made for it.
+        /// </summary>
+        private static object NewList(Type t)
+        {
+            return Activator.CreateInstance(t.IsInterface ? typeof(List<>).MakeGenericType(t.GetGenericArguments()) : t);
         }
 
 

@@ -232,9 +232,7 @@ namespace MedStaff.ARM.Database
             }
             catch(Exception e)
             {
-                // Only placeholder {1} is used, so the message holds the exception text and
-                // StaffFileName is not printed.
-                string message = string.Format("Ошибка сохранения штатного расписания: {1}", StaffFileName, e.Message);
+                string message = string.Format("Ошибка сохранения штатного расписания в файл '{0}': {1}", StaffFileName, e.Message);
                 _core.Log(message);
                 _core.Log(e);
                 MessageBoxHelper.ShowError(message, null, MessageBoxButton.OK);

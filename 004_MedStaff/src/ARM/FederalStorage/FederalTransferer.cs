@@ -11,6 +11,8 @@ namespace MedStaff.ARM.FederalStorage
 	using MedStaff.ARM.UI;
 	using MedStaff.ARM.Domain;
 	using MedStaff.ARM.FederalService;
+	using Employee = MedStaff.ARM.Domain.Employee;
+	using StaffEntry = MedStaff.ARM.Domain.StaffEntry;
 
 	using ServiceCore.Helpers;
 	using ServiceCore.IO;

@@ -23,7 +23,7 @@ namespace MedStaff.ARM.Old {
         /// <summary>
         /// Ядро приложения
         /// </summary>
-        private ARMCore.Core core;
+        private Core core;
         
         /// <summary>
         /// Путь до старой папки данных: %programdata%\MedStaff
@@ -43,7 +43,7 @@ namespace MedStaff.ARM.Old {
         /// Инициализирует экземпляр класса
         /// </summary>
         private OldData() {
-            core = ARMCore.Core.Instance;
+            core = Core.Instance;
             oldPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "MedStaff");
         }
 
@@ -286,7 +286,7 @@ namespace MedStaff.ARM.Old {
                 if (checkFirstRun) {
                     // При первом запуске, если отсутствует файл учетных записей
 
-                    if (!File.Exists(ARMCore.Core.Instance.AccountManager.FileName)) {
+                    if (!File.Exists(Core.Instance.AccountManager.FileName)) {
                         if (CheckOldDataPath(ref path)) {
                             switch (MessageBoxHelper.ShowMessage(string.Format("Обнаружена старая версия АРМа.{0}Импортировать из нее прежние данные?", Environment.NewLine),
                                 ARMCore.AssemblyInfo.Description, System.Windows.MessageBoxButton.YesNoCancel, System.Windows.MessageBoxImage.Exclamation)) {

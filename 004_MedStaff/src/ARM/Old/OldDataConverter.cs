@@ -40,13 +40,13 @@ namespace MedStaff.ARM.Old {
                         Serie = emp.Document?.Serie,
                         SNILS = emp.SNILS,
                         TabelNumber = emp.TabelNumber,
-                        Type = ConvertDic<DocumentType>(emp.Document?.Type)
+                        Type = ConvertDic<Domain.DocumentType>(emp.Document?.Type)
                     },
                     Extended = new ExtendedData {
-                        CitezenshipState = ConvertDic<Citizenship>(emp.CitezenshipState),
+                        CitezenshipState = ConvertDic<Domain.Citizenship>(emp.CitezenshipState),
                         HasAuto = ValueOrDefault(emp.HasAuto),
                         HasChildren = ValueOrDefault(emp.HasChildren),
-                        MarriageState = ConvertDic<Marriage>(emp.MarriageState),
+                        MarriageState = ConvertDic<Domain.Marriage>(emp.MarriageState),
                         Phone = emp.Phone,
                     },
                     General = new GeneralData {
@@ -54,7 +54,7 @@ namespace MedStaff.ARM.Old {
                         Deathdate = emp.Deathdate,
                         Name = emp.Name,
                         Patroname = emp.Patroname,
-                        Sex = emp.Sex == Sex.ЖЕНСКИЙ ? SexEnum.Female : SexEnum.Male,
+                        Sex = emp.Sex == Sex.ЖЕНСКИЙ ? Domain.SexEnum.Female : Domain.SexEnum.Male,
                         Surname = emp.Surname
                     },
                     AddressList = ConvertList<AddressEntity, Address>(emp.Addresses, (a, b) => {
@@ -63,7 +63,7 @@ namespace MedStaff.ARM.Old {
                         a.House = b.House;
                         a.Housing = b.Housing;
                         a.Location = ConvertAddress(b);
-                        a.Registration = ConvertDic<RegistrationType>(b.Registration);
+                        a.Registration = ConvertDic<Domain.RegistrationType>(b.Registration);
                         a.RegistrationDate = b.RegistrationDate;
                         a.RegistrationDateEnd = b.RegistrationDateEnd;
                         a.Street = b.Street;
@@ -76,29 +76,29 @@ namespace MedStaff.ARM.Old {
                         a.PostIndex = ind;
                     }),
                     AwardList = ConvertList<Award, Domain.Award>(emp.EmployeeAwards, (a, b) => {
-                        a.AwardNomination = ConvertDic<Nomination>(b.AwardNomination);
+                        a.AwardNomination = ConvertDic<Domain.Nomination>(b.AwardNomination);
                         a.Issued = ValueOrDefault(b.Issued);
                         a.Name = b.Name;
                         a.Number = b.Number;
                     }),
                     CardRecordList = ConvertList<CardRecord, Domain.CardRecord>(emp.EmployeeRecords, (a, b) => {
-                        a.AdditionalLaborAgreement = ConvertDic<YesNo>(b.AdditionalLaborAgreement);
-                        a.Care = ConvertDic<MedicalCare>(b.Care);
-                        a.Conditions = ConvertDic<MedicalCondition>(b.Conditions);
+                        a.AdditionalLaborAgreement = ConvertDic<Domain.YesNo>(b.AdditionalLaborAgreement);
+                        a.Care = ConvertDic<Domain.MedicalCare>(b.Care);
+                        a.Conditions = ConvertDic<Domain.MedicalCondition>(b.Conditions);
                         a.DateBegin = ValueOrDefault(b.DateBegin);
                         a.DateEnd = b.DateEnd;
-                        a.Military = ConvertDic<Military>(b.RecordMilitary);
+                        a.Military = ConvertDic<Domain.Military>(b.RecordMilitary);
                         a.OrderIn = b.OrderIn;
                         a.OrderOut = b.OrderOut;
                         a.Organization = new OrganizationInfo { Name = b.Organisation };
                         a.Population = Convert.ToDouble(b.Population);
-                        a.PositionType = ConvertDic<PositionType>(b.RecordPositionType);
-                        a.Post = ConvertDic<Post>(b.RecordPost);
-                        a.PostType = ConvertDic<Position>(b.RecrodPosition);
-                        a.Regime = ConvertDic<Regime>(b.RecordRegime);
+                        a.PositionType = ConvertDic<Domain.PositionType>(b.RecordPositionType);
+                        a.Post = ConvertDic<Domain.Post>(b.RecordPost);
+                        a.PostType = ConvertDic<Domain.Position>(b.RecrodPosition);
+                        a.Regime = ConvertDic<Domain.Regime>(b.RecordRegime);
                         a.SubdivisionName = b.Unit;
-                        a.SubdivisionType = ConvertDic<Subdivision>(b.RecordSubdivision);
-                        a.TypeIn = ConvertDic<RecordTypeIn>(b.TypeIn);
+                        a.SubdivisionType = ConvertDic<Domain.Subdivision>(b.RecordSubdivision);
+                        a.TypeIn = ConvertDic<Domain.RecordTypeIn>(b.TypeIn);
                         // Codes not covered by this switch keep the one-to-one classifier copy
                         // made just above, so the ID carries over unchanged. Codes 0 to 7 are
                         // remapped onto the new classifier, where a single "hired" or "internal
@@ -114,91 +114,91 @@ namespace MedStaff.ARM.Old {
                             //7 - прием из другой страны
                             switch(b.TypeIn.ID) {
                                 case 0:
-                                    a.TypeIn = new RecordTypeIn { ID = 9, Name = "Принят" };
+                                    a.TypeIn = new Domain.RecordTypeIn { ID = 9, Name = "Принят" };
                                     a.TypeInAdd = new RecordTypeInAdd { ID = 5, Name = "Другое" };
                                     break;
                                 case 1:
-                                    a.TypeIn = new RecordTypeIn { ID = 9, Name = "Принят" };
+                                    a.TypeIn = new Domain.RecordTypeIn { ID = 9, Name = "Принят" };
                                     a.TypeInAdd = new RecordTypeInAdd { ID = 1, Name = "Из мед. организации данного субъекта Российской Федерации" };
                                     break;
                                 case 2:
-                                    a.TypeIn = new RecordTypeIn { ID = 8, Name = "Движение кадров внутри организации" };
+                                    a.TypeIn = new Domain.RecordTypeIn { ID = 8, Name = "Движение кадров внутри организации" };
                                     a.TypeInGoIn = new RecordTypeMoveInOrg { ID = 1, Name = "Уход в декретный отпуск" };
                                     break;
                                 case 3:
-                                    a.TypeIn = new RecordTypeIn { ID = 8, Name = "Движение кадров внутри организации" };
+                                    a.TypeIn = new Domain.RecordTypeIn { ID = 8, Name = "Движение кадров внутри организации" };
                                     a.TypeInGoIn = new RecordTypeMoveInOrg { ID = 2, Name = "Уход в отпуск по уходу за ребенком" };
                                     break;
                                 case 4:
-                                    a.TypeIn = new RecordTypeIn { ID = 9, Name = "Принят" };
+                                    a.TypeIn = new Domain.RecordTypeIn { ID = 9, Name = "Принят" };
                                     a.TypeInAdd = new RecordTypeInAdd { ID = 2, Name = "После окончания интернатуры, ординатуры или аспирантуры в образовательной организации" };
                                     break;
                                 case 5:
-                                    a.TypeIn = new RecordTypeIn { ID = 9, Name = "Принят" };
+                                    a.TypeIn = new Domain.RecordTypeIn { ID = 9, Name = "Принят" };
                                     a.TypeInAdd = new RecordTypeInAdd { ID = 2, Name = "После окончания интернатуры, ординатуры или аспирантуры в образовательной организации" };
                                     // Code 5 differs from code 4 only in this target-training
                                     // flag.
-                                    a.TypeInStudTarget = new YesNo { ID = 1, Name = "Да" };
+                                    a.TypeInStudTarget = new Domain.YesNo { ID = 1, Name = "Да" };
                                     break;
                                 case 6:
-                                    a.TypeIn = new RecordTypeIn { ID = 9, Name = "Принят" };
+                                    a.TypeIn = new Domain.RecordTypeIn { ID = 9, Name = "Принят" };
                                     a.TypeInAdd = new RecordTypeInAdd { ID = 3, Name = "Поступил на работу из другого субъекта Российской Федерации" };
                                     // Codes 6 and 7 also carry the source territory or country,
                                     // and these stay null when the old record has none.
-                                    a.TypeInTerr = ConvertDic<Territory>(b.TypeInTerr);
+                                    a.TypeInTerr = ConvertDic<Domain.Territory>(b.TypeInTerr);
                                     break;
                                 case 7:
-                                    a.TypeIn = new RecordTypeIn { ID = 9, Name = "Принят" };
+                                    a.TypeIn = new Domain.RecordTypeIn { ID = 9, Name = "Принят" };
                                     a.TypeInAdd = new RecordTypeInAdd { ID = 4, Name = "Поступил на работу из другой страны" };
-                                    a.TypeInCountry = ConvertDic<Country>(b.TypeInCountry);
+                                    a.TypeInCountry = ConvertDic<Domain.Country>(b.TypeInCountry);
                                     break;
                             }
                         }
-                        a.TypeOut = ConvertDic<RecordTypeOut>(b.TypeOut);
+                        a.TypeOut = ConvertDic<Domain.RecordTypeOut>(b.TypeOut);
                         if(b.TypeOut != null) {
                             // Only codes 1 and 4 to 11 are remapped. Any other code, including 2
                             // and 3, falls to default and keeps the direct copy of the old ID and
                             // name made by ConvertDic above.
                             switch(b.TypeOut.ID) {
                                 case 1:
-                                    a.TypeOut = new RecordTypeOut { ID = 2, Name = "Уволен в связи с окончанием трудового договора" };
+                                    a.TypeOut = new Domain.RecordTypeOut { ID = 2, Name = "Уволен в связи с окончанием трудового договора" };
                                     a.TypeOutDel = new RecordTypeOutDel { ID = 2, Name = "В другое МО данного субъекта Российской Федерации" };
                                     break;
                                 case 4:
-                                    a.TypeOut = new RecordTypeOut { ID = 2, Name = "Уволен в связи с окончанием трудового договора" };
+                                    a.TypeOut = new Domain.RecordTypeOut { ID = 2, Name = "Уволен в связи с окончанием трудового договора" };
                                     a.TypeOutDel = new RecordTypeOutDel { ID = 9, Name = "Другое" };
                                     break;
                                 case 5:
-                                    a.TypeOut = new RecordTypeOut { ID = 12, Name = "Движение кадров внутри организации" };
+                                    a.TypeOut = new Domain.RecordTypeOut { ID = 12, Name = "Движение кадров внутри организации" };
                                     a.TypeOutGoIn = new RecordTypeMoveOutOrg { ID = 1, Name = "Выход из декретного отпуска" };
                                     break;
                                 case 6:
-                                    a.TypeOut = new RecordTypeOut { ID = 12, Name = "Движение кадров внутри организации" };
+                                    a.TypeOut = new Domain.RecordTypeOut { ID = 12, Name = "Движение кадров внутри организации" };
                                     a.TypeOutGoIn = new RecordTypeMoveOutOrg { ID = 2, Name = "Выход из отпуска по уходу за ребенком" };
                                     break;
                                 case 7:
-                                    a.TypeOut = new RecordTypeOut { ID = 2, Name = "Уволен в связи с окончанием трудового договора" };
+                                    a.TypeOut = new Domain.RecordTypeOut { ID = 2, Name = "Уволен в связи с окончанием трудового договора" };
                                     a.TypeOutDel = new RecordTypeOutDel { ID = 6, Name = "По возрасту" };
                                     break;
                                 case 8:
-                                    a.TypeOut = new RecordTypeOut { ID = 2, Name = "Уволен в связи с окончанием трудового договора" };
+                                    a.TypeOut = new Domain.RecordTypeOut { ID = 2, Name = "Уволен в связи с окончанием трудового договора" };
                                     a.TypeOutDel = new RecordTypeOutDel { ID = 7, Name = "По инвалидности" };
                                     break;
                                 case 9:
-                                    a.TypeOut = new RecordTypeOut { ID = 2, Name = "Уволен в связи с окончанием трудового договора" };
+                                    a.TypeOut = new Domain.RecordTypeOut { ID = 2, Name = "Уволен в связи с окончанием трудового договора" };
                                     a.TypeOutDel = new RecordTypeOutDel { ID = 8, Name = "Смерть" };
                                     break;
                                 case 10:
-                                    a.TypeOut = new RecordTypeOut { ID = 2, Name = "Уволен в связи с окончанием трудового договора" };
+                                    a.TypeOut = new Domain.RecordTypeOut { ID = 2, Name = "Уволен в связи с окончанием трудового договора" };
                                     a.TypeOutDel = new RecordTypeOutDel { ID = 3, Name = "В другой субъект Российской Федерации" };
                                     // The destination territory or country is filled only for
                                     // codes 10 and 11.
-                                    a.TypeOutTerr = ConvertDic<Territory>(b.TypeOutTerr);
+                                    a.TypeOutTerr = ConvertDic<Domain.Territory>(b.TypeOutTerr);
                                     break;
                                 case 11:
-                                    a.TypeOut = new RecordTypeOut { ID = 2, Name = "Уволен в связи с окончанием трудового договора" };
+                                    a.TypeOut = new Domain.RecordTypeOut { ID = 2, Name = "Уволен в связи с окончанием трудового договора" };
                                     a.TypeOutDel = new RecordTypeOutDel { ID = 4, Name = "В другую страну" };
-                                    a.TypeOutCountry = ConvertDic<Country>(b.TypeOutCountry);
+                                    a.TypeOutCountry = ConvertDic<Domain.Country>(b.TypeOutCountry);
                                     break;
                                 // Leaving this empty is deliberate in effect. Without it the
                                 // TypeOut value from ConvertDic would still stand, because nothing
@@ -212,7 +212,7 @@ namespace MedStaff.ARM.Old {
                     CertificateEducationList = ConvertList<SertificateEducation, CertificateEducation>(emp.EmployeeSertificateEducation, (a, b) => {
                         a.CertificateNumber = b.SertificateNumber;
                         a.CertificateSerie = b.SertificateSerie;
-                        a.Institution = ConvertDic<EducationInstitution>(b.IssueOrg);
+                        a.Institution = ConvertDic<Domain.EducationInstitution>(b.IssueOrg);
                         a.IssueDate = ValueOrDefault(b.IssueDate);
                         a.Speciality = ConvertDic<CertificateSpeciality>(b.EducationSpeciality);
                     }),
@@ -220,10 +220,10 @@ namespace MedStaff.ARM.Old {
                         a.Aim = b.Aim;
                         a.DiplomaNumber = b.DiplomaNumber;
                         a.DiplomaSerie = b.DiplomaSerie;
-                        a.Institution = ConvertDic<EducationInstitution>(b.GraduatedFrom);
-                        a.Speciality = ConvertDic<Speciality>(b.GraduationSpeciality);
-                        a.TerritoryRf = ConvertDic<Territory>(b.TerritoryRf);
-                        a.Type = ConvertDic<EducationType>(b.Type);
+                        a.Institution = ConvertDic<Domain.EducationInstitution>(b.GraduatedFrom);
+                        a.Speciality = ConvertDic<Domain.Speciality>(b.GraduationSpeciality);
+                        a.TerritoryRf = ConvertDic<Domain.Territory>(b.TerritoryRf);
+                        a.Type = ConvertDic<Domain.EducationType>(b.Type);
                         // Convert.ToInt32 on the graduation value turns null into 0. A value it
                         // cannot convert throws and aborts the whole conversion.
                         a.YearGraduation = Convert.ToInt32(b.GraduationDate);
@@ -233,16 +233,16 @@ namespace MedStaff.ARM.Old {
                         a.DateBegin = ValueOrDefault(b.DateBegin);
                         a.DateDocum = ValueOrDefault(b.DateDocum);
                         a.DateEnd = ValueOrDefault(b.DateEnd);
-                        a.Degree = ConvertDic<AcademicDegree>(b.Degree);
+                        a.Degree = ConvertDic<Domain.AcademicDegree>(b.Degree);
                         a.DiplomaNumber = b.DiplomaNumber;
                         a.DiplomaSerie = b.DiplomaSerie;
-                        a.Institution = ConvertDic<EducationInstitution>(b.BaseOrg);
+                        a.Institution = ConvertDic<Domain.EducationInstitution>(b.BaseOrg);
                         a.Speciality = ConvertDic<CertificateSpeciality>(b.PostGraduationSpeciality);
-                        a.TerritoryRf = ConvertDic<Territory>(b.TerritoryRf);
-                        a.Type = ConvertDic<PostGraduationEducationType>(b.Type);
+                        a.TerritoryRf = ConvertDic<Domain.Territory>(b.TerritoryRf);
+                        a.Type = ConvertDic<Domain.PostGraduationEducationType>(b.Type);
                     }),
                     QualificationList = ConvertList<Qualification, Domain.Qualification>(emp.EmployeeQualification, (a, b) => {
-                        a.Category = ConvertDic<QualificationCategory>(b.Category);
+                        a.Category = ConvertDic<Domain.QualificationCategory>(b.Category);
                         // Only years strictly between 1900 and 2100 become a date, on January 1 of
                         // that year. For example, 2015 becomes 2015-01-01, while 0 or 1900 become
                         // DateTime.MinValue, which marks "unknown".
@@ -255,7 +255,7 @@ namespace MedStaff.ARM.Old {
                         // Hours are rounded before narrowing. Math.Round uses banker's rounding,
                         // so 72.5 becomes 72 and 73.5 becomes 74.
                         a.Hours = Convert.ToInt32(Math.Round(b.Hours));
-                        a.Institution = ConvertDic<EducationInstitution>(b.Organisation);
+                        a.Institution = ConvertDic<Domain.EducationInstitution>(b.Organisation);
                         a.Speciality = ConvertDic<CertificateSpeciality>(b.EducationSpeciality);
                         a.YearPassing = Convert.ToInt32(b.TrainingDate);
                     }),
@@ -264,7 +264,7 @@ namespace MedStaff.ARM.Old {
                         a.DiplomaNumber = b.DiplomaNumber;
                         a.DiplomaSerie = b.DiplomaSerie;
                         a.Hours = Convert.ToInt32(Math.Round(b.Hours));
-                        a.Institution = ConvertDic<EducationInstitution>(b.Organisation);
+                        a.Institution = ConvertDic<Domain.EducationInstitution>(b.Organisation);
                         a.IssueDate = ValueOrDefault(b.IssueDate);
                         a.Speciality = ConvertDic<CertificateSpeciality>(b.EducationSpeciality);
                         a.YearPassing = Convert.ToInt32(b.Year);
@@ -272,7 +272,7 @@ namespace MedStaff.ARM.Old {
                     SkipPaymentList = ConvertList<SkipPayment, Domain.SkipPayment>(emp.EmployeeSkipPayment, (a, b) => {
                         a.DateBegin = ValueOrDefault(b.DateBegin);
                         a.DateEnd = ValueOrDefault(b.DateEnd);
-                        a.Reason = ConvertDic<SkipPaymentReason>(b.Reason);
+                        a.Reason = ConvertDic<Domain.SkipPaymentReason>(b.Reason);
                     }),
                     TimeFactList = ConvertList<TimeFact, Domain.TimeFact>(emp.TimeFactList, (a, b) => {
                         a.DateBegin = ValueOrDefault(b.DateBegin);
@@ -280,7 +280,7 @@ namespace MedStaff.ARM.Old {
                         a.Hours = Convert.ToDouble(b.Hours);
                     }),
                     VocationList = ConvertList<Vocation, Domain.Vocation>(emp.Vocations, (a, b) => {
-                        a.AbsenceReason = ConvertDic<AbsenceType>(b.AbsenceReason);
+                        a.AbsenceReason = ConvertDic<Domain.AbsenceType>(b.AbsenceReason);
                         a.DateBegin = ValueOrDefault(b.DateBegin);
                         a.DateEnd = ValueOrDefault(b.DateEnd);
                     })
@@ -295,13 +295,13 @@ namespace MedStaff.ARM.Old {
         /// District. It returns null when none of them is set, so the caller must accept a null
         /// Location.
         /// </summary>
-        private Kladr ConvertAddress(AddressEntity origin) {
+        private Domain.Kladr ConvertAddress(AddressEntity origin) {
             if(origin.KladrExport != null)
-                return ConvertDic<Kladr>(origin.KladrExport);
+                return ConvertDic<Domain.Kladr>(origin.KladrExport);
             if(origin.City != null)
-                return new Kladr { ID = origin.City.ID, Name = origin.City.Name };
+                return new Domain.Kladr { ID = origin.City.ID, Name = origin.City.Name };
             if(origin.District != null)
-                return new Kladr { ID = origin.District.ID, Name = origin.District.Name };
+                return new Domain.Kladr { ID = origin.District.ID, Name = origin.District.Name };
             return null;
         }
 
@@ -315,9 +315,9 @@ namespace MedStaff.ARM.Old {
             foreach(var row in list)
                 res.Add(new Domain.StaffEntry {
                     Comment = row.Comment,
-                    Post = ConvertDic<Post>(row.StuffPost),
+                    Post = ConvertDic<Domain.Post>(row.StuffPost),
                     SubdivisionName = row.Unit,
-                    SubdivisionType = ConvertDic<Subdivision>(row.Branch),
+                    SubdivisionType = ConvertDic<Domain.Subdivision>(row.Branch),
                     TotalWage = Convert.ToDouble(row.Quantity)
                 });
             return res;

@@ -23,8 +23,8 @@ namespace MedStaff.ARM.Old
         }
 
         /// <summary>
-        /// Allow list: arrays are judged by their element type; primitives, enums, string, decimal
-        /// and DateTime pass. Among generics only Nullable&lt;&gt; and List&lt;&gt; pass, and only
+        /// Allow list: arrays are judged by their element type; primitives, enums, string, decimal,
+        /// DateTime and Guid pass. Among generics only Nullable&lt;&gt; and List&lt;&gt; pass, and only
         /// when every type argument passes. Any other type must live in MedStaff.ARM.Old in this
         /// assembly.
         /// </summary>
@@ -34,7 +34,7 @@ namespace MedStaff.ARM.Old
                 return false;
             if (t.IsArray)
                 return IsAllowedType(t.GetElementType());
-            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal) || t == typeof(DateTime))
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal) || t == typeof(DateTime) || t == typeof(Guid))
                 return true;
             // Nullable<DateTime> passes here, since DateTime is itself allowed.
             if (t.IsGenericType)

@@ -9,7 +9,6 @@ using ARMCore.UI;
 using ARMCore.UI.Controls;
 using MedStaff.ARM.Domain;
 using MedStaff.ARM.Import;
-using MedStaff.ARM.Import.Converters;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

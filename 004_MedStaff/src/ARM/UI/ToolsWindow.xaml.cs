@@ -3,7 +3,6 @@ using System.Linq;
 using MedStaff.ARM.Domain;
 using System.Windows;
 using ARMCore;
-using CodeReason.Reports;
 
 namespace MedStaff.ARM.UI
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using MedStaff.ARM.Domain;
-using MedStaff.ARM.Domain.Extensions;
 
 namespace MedStaff.ARM.Valid
 {

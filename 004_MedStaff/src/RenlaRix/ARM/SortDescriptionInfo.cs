@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 
-namespace RenlaRix.ARM
+namespace MedStaff.ARM
 {
     /// <summary>
     /// Aggregates info for sorting

@@ -1,4 +1,4 @@
-namespace RenlaRix.ARM.FederalStorage
+namespace MedStaff.ARM.FederalStorage
 {
     using System;
     using System.Collections.Generic;

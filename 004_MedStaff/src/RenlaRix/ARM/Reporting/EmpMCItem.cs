@@ -1,11 +1,11 @@
 using System;
 using System.Linq;
 using ARMCore;
-using RenlaRix.ARM.Domain;
-using RenlaRix.ARM.Extensions.EmployeeExtensions;
+using MedStaff.ARM.Domain;
+using MedStaff.ARM.Extensions.EmployeeExtensions;
 using ServiceCore.Excel.Data;
 
-namespace RenlaRix.ARM.Reporting
+namespace MedStaff.ARM.Reporting
 {
 	/// <summary>
 	/// <c>Модель</c> элемента для вывода списка сотрудников.

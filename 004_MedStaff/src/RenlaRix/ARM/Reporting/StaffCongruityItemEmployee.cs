@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using RenlaRix.ARM.Domain;
-using RenlaRix.ARM.Extensions.EmployeeExtensions;
+using MedStaff.ARM.Domain;
+using MedStaff.ARM.Extensions.EmployeeExtensions;
 using ServiceCore.Excel.Data;
 
-namespace RenlaRix.ARM.Reporting
+namespace MedStaff.ARM.Reporting
 {
 	/// <summary>
 	/// Модель сотрудника для вывода отчета
@@ -109,9 +109,7 @@ namespace RenlaRix.ARM.Reporting
 		/// <returns>A <see cref="System.String"/> that represents the current <see cref="StaffCongruityItemEmployee"/>.</returns>
 		public override string ToString()
 		{
-			// FIO is used as the format string, so the wage appears only if the name contains a
-			// "{0}" placeholder. A brace in a name makes string.Format throw FormatException.
-			return string.Format(_employee.FIO, _wage.ToString("0.00", CultureInfo.InvariantCulture));
+			return string.Format("{0} ({1})", _employee.FIO, _wage.ToString("0.00", CultureInfo.InvariantCulture));
 		}
 
 		#endregion

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 
-namespace RenlaRix.ARM.UI.Columns
+namespace MedStaff.ARM.UI.Columns
 {
     /// <summary>
     /// Описывает колонку таблицы.

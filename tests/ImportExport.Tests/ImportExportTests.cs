@@ -1,0 +1,130 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using MedStaff.Domain;
+using MedStaff.Serialization;
+using Xunit;
+
+namespace MedStaff.ImportExport.Tests
+{
+    public class ImportExportTests
+    {
+        [Fact]
+        public void XmlSourceTransfersOnlyTheValidCard()
+        {
+            App.Run(() => new List<Employee>(), app =>
+            {
+                string file = app.Folder + "staff.xml";
+                Employee invalid = App.Card("Сидорова", "123-456-789-01");
+                invalid.TabelNumber = null;
+                SystemAdapter.ListXmlSerialize(new List<Employee> { App.Card("Кузнецова", "112-233-445-95"), invalid }, "Employee", file);
+                app.Dialogs = f =>
+                {
+                    if (f is Form_Import)
+                    {
+                        App.Find<Button>(f, "btn_newSource").PerformClick();
+                        App.Find<Button>(f, "btn_transferAll").PerformClick();
+                        f.Close();
+                        return true;
+                    }
+                    if (f is Form_Source)
+                    {
+                        App.Find<TextBox>(f, "txt_Path").Text = file;
+                        App.Find<Button>(f, "btn_Create").PerformClick();
+                        return true;
+                    }
+                    return false;
+                };
+
+                App.Find<Button>(app.Main, "button7").PerformClick();
+
+                Assert.Contains("Загружено записей: 2", app.Messages);
+                Assert.Equal(new[] { "Кузнецова" }, app.Saved().Select(e => e.Surname));
+                Assert.Equal(new[] { "Кузнецова" }, app.Main.EmployeeList.Select(e => e.Surname));
+            });
+        }
+
+        [Fact]
+        public void XmlAndSpreadsheetExportsHoldBothCards()
+        {
+            App.Run(() => new List<Employee> { App.Card("Кузнецова", "112-233-445-95"), App.Card("Петрова", "123-456-789-01") }, app =>
+            {
+                foreach (string format in new[] { "xml", "xls" })
+                {
+                    string file = app.Folder + "export." + format;
+                    Form export = null;
+                    app.Dialogs = f =>
+                    {
+                        if (f is Form_Export)
+                        {
+                            export = f;
+                            App.Find<RadioButton>(f, format == "xml" ? "radioXmlFormat" : "radioExcellFormat").Checked = true;
+                            App.Find<Button>(f, "btn_Export").PerformClick();
+                            return true;
+                        }
+                        if (f.GetType().Name == "DialogForm")
+                        {
+                            App.AnswerFileDialog(App.Field<SaveFileDialog>(export, "saveFileDialog1"), file);
+                            return true;
+                        }
+                        return false;
+                    };
+
+                    App.Find<Button>(app.Main, "button5").PerformClick();
+                }
+
+                Assert.Equal(new[] { "Экспортировано 2 записей", "Экспортировано 2 записей" }, app.Messages);
+                List<Employee> xml = new List<Employee>();
+                SystemAdapter.ListXmlDeserialize(ref xml, "Employee", app.Folder + "export.xml");
+                Assert.Equal(app.Main.EmployeeList.Select(e => e.ID), xml.Select(e => e.ID));
+                XNamespace ss = "urn:schemas-microsoft-com:office:spreadsheet";
+                List<string> cells = XDocument.Load(app.Folder + "export.xls").Descendants(ss + "Data").Select(d => d.Value).ToList();
+                Assert.Contains("Кузнецова", cells);
+                Assert.Contains("Петрова", cells);
+            });
+        }
+
+        [Fact]
+        public void DeleteRemovesSelectedCardsFromEmployeeXml()
+        {
+            App.Run(() => new List<Employee> { App.Card("Кузнецова", "112-233-445-95"), App.Card("Петрова", "123-456-789-01"), App.Card("Смирнова", "123-456-789-02") }, app =>
+            {
+                app.Select("Кузнецова", "Смирнова");
+
+                App.Find<Button>(app.Main, "button2").PerformClick();
+
+                Assert.Equal(new[] { "Петрова" }, app.Saved().Select(e => e.Surname));
+                Assert.Equal(1, App.Find<DataGridView>(app.Main, "grid_main").Rows.Count);
+            });
+        }
+
+        [Fact]
+        public void RestoreFromAutomaticBackupBringsBackDeletedCard()
+        {
+            App.Run(() => new List<Employee> { App.Card("Кузнецова", "112-233-445-95"), App.Card("Петрова", "123-456-789-01") }, app =>
+            {
+                Assert.Single(Directory.GetFiles(app.Folder + "Backup", "auto_*.dat"));
+                app.Select("Петрова");
+                App.Find<Button>(app.Main, "button2").PerformClick();
+                Assert.Single(app.Saved());
+                app.Dialogs = f =>
+                {
+                    if (f is Form_Backup)
+                    {
+                        App.Find<ListBox>(f, "lst_Backups").SelectedIndex = 0;
+                        App.Find<Button>(f, "btn_Restore").PerformClick();
+                        return true;
+                    }
+                    return false;
+                };
+
+                App.Field<ToolStripStatusLabel>(app.Main, "toolStripStatusLabel10").PerformClick();
+
+                Assert.Equal(new[] { "Кузнецова", "Петрова" }, app.Saved().Select(e => e.Surname).OrderBy(s => s));
+                Assert.Equal(2, App.Find<DataGridView>(app.Main, "grid_main").Rows.Count);
+            });
+        }
+    }
+}

@@ -1,0 +1,207 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Timer = System.Windows.Forms.Timer;
+using MedStaff.Domain;
+using MedStaff.Serialization;
+using MedStaff.Utils;
+using MedStaffBusiness;
+using Xunit;
+
+namespace MedStaff.ServerMode.Tests
+{
+    public class ServerModeTests
+    {
+        [Fact]
+        public void CardGoesToServerAndBackUnchanged()
+        {
+            Employee card = (Employee)Fill(typeof(Employee), "Employee");
+
+            Server.Send("SetEmployee", Converter.MigrateBack(card), Environment.MachineName);
+            Employee back = Converter.Migrate((MSData.Employee)Server.Send("GetEmployee", card.ID, Environment.MachineName));
+
+            AssertSame(card, back, "Employee");
+        }
+
+        [Fact]
+        public void SignInAsksServerAndKeepsOrganisation()
+        {
+            using (new Settings("connection", Server.Connection))
+            {
+                Form_Auth right = SignIn(Server.Password);
+                Form_Auth wrong = SignIn("wrong");
+
+                Assert.True(right.Passed);
+                Assert.Equal(Server.Login, right.NetUser.Login);
+                Assert.Equal(Server.Ogrn, right.NetUser.UZ.OGRN);
+                Assert.Equal(Server.Municipality, right.NetUser.UZ.Municipality.ID);
+                Assert.Equal(Server.Municipality, right.NetUser.UZ.KladrMunicipality.ID);
+                Assert.False(wrong.Passed);
+                Assert.Null(wrong.NetUser);
+            }
+        }
+
+        [Fact]
+        public void CardLockedByAnotherMachineIsNotDeleted()
+        {
+            Employee free = (Employee)Fill(typeof(Employee), "Employee");
+            Employee locked = (Employee)Fill(typeof(Employee), "Employee");
+            Server.Send("SetEmployee", Converter.MigrateBack(free), Environment.MachineName);
+            Server.Send("SetEmployee", Converter.MigrateBack(locked), Environment.MachineName);
+            Assert.Equal("", Server.Send("TryBlock", locked.ID, "OTHER").ToString());
+            List<Employee> shown = null;
+
+            using (new Settings("connection", Server.Connection, "repository", Server.Folder, "by", "", "now", ""))
+            {
+                OnUiThread(delegate
+                {
+                    Type program = typeof(Main).Assembly.GetType("MedStaff.Program");
+                    BackgroundWorker worker = new BackgroundWorker { WorkerReportsProgress = true };
+                    program.GetMethod("LoadDictionaries", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { worker });
+                    Main main = new Main(Converter.MigrateUser((MSData.User)Server.Send("Validate", Server.Login, Server.Password)));
+                    Assert.True(main.Initialize);
+                    main.Show();
+                    DataGridView grid = (DataGridView)main.Controls.Find("grid_main", true)[0];
+                    foreach (DataGridViewRow row in grid.Rows)
+                    {
+                        string id = ((DataRowView)row.DataBoundItem).Row["ID"].ToString();
+                        row.Selected = id == free.ID.ToString() || id == locked.ID.ToString();
+                    }
+                    // "Удалить выбранные карточки?" - да; "заблокирована" - закрыть
+                    Timer answer = new Timer { Interval = 100 };
+                    answer.Tick += delegate
+                    {
+                        foreach (Form f in new ArrayList(Application.OpenForms))
+                        {
+                            if (f.GetType().Name == "MessageBoxForm" && f.Visible)
+                            {
+                                f.DialogResult = DialogResult.Yes;
+                            }
+                        }
+                    };
+                    answer.Start();
+                    ((Button)main.Controls.Find("button2", true)[0]).PerformClick();
+                    answer.Stop();
+                    shown = main.EmployeeList;
+                    main.Close();
+                });
+            }
+
+            Assert.DoesNotContain(shown, x => x.ID == free.ID);
+            Assert.DoesNotContain(Server.List(), x => x.ID == free.ID);
+            Assert.Contains(shown, x => x.ID == locked.ID);
+            Assert.Contains(Server.List(), x => x.ID == locked.ID);
+        }
+
+        /// <summary>
+        /// Формы в отдельном STA-потоке, как в Program.Main
+        /// </summary>
+        private static void OnUiThread(ThreadStart body)
+        {
+            Exception error = null;
+            Thread thread = new Thread(delegate()
+            {
+                try
+                {
+                    body();
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(60000), "окно не закрылось");
+            if (error != null)
+            {
+                throw new Exception(error.Message, error);
+            }
+        }
+
+        /// <summary>
+        /// Вход через форму входа: логин, пароль, кнопка "Войти"
+        /// </summary>
+        private static Form_Auth SignIn(string password)
+        {
+            Form_Auth form = new Form_Auth(new Authenticator(Server.Folder + "Data.dat", new SystemAdapter(), "1.4.12.0"));
+            form.Controls.Find("textBox1", true)[0].Text = Server.Login;
+            form.Controls.Find("textBox2", true)[0].Text = password;
+            form.Show();
+            ((Button)form.Controls.Find("button1", true)[0]).PerformClick();
+            form.Dispose();
+            return form;
+        }
+
+        private static int counter;
+
+        /// <summary>
+        /// Значение типа t, отличное от значения по умолчанию: у объектов заполнено каждое
+        /// свойство для чтения и записи, в списках по два элемента
+        /// </summary>
+        private static object Fill(Type t, string path)
+        {
+            Type value = Nullable.GetUnderlyingType(t) ?? t;
+            counter++;
+            if (value == typeof(string)) return path + counter;
+            if (value == typeof(bool)) return true;
+            if (value == typeof(Guid)) return Guid.NewGuid();
+            if (value == typeof(DateTime)) return new DateTime(2020, 1, 1).AddDays(counter);
+            if (value.IsEnum) return Enum.GetValues(value).GetValue(Enum.GetValues(value).Length - 1);
+            if (value.IsPrimitive || value == typeof(decimal)) return Convert.ChangeType(counter + (value == typeof(decimal) ? 0.25m : 0), value);
+            if (value.IsGenericType)
+            {
+                IList list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(value.GetGenericArguments()));
+                list.Add(Fill(value.GetGenericArguments()[0], path + "[0]"));
+                list.Add(Fill(value.GetGenericArguments()[0], path + "[1]"));
+                return list;
+            }
+            object o = Activator.CreateInstance(value);
+            foreach (PropertyInfo p in value.GetProperties())
+            {
+                if (p.CanRead && p.CanWrite)
+                {
+                    p.SetValue(o, Fill(p.PropertyType, path + "." + p.Name), null);
+                }
+            }
+            return o;
+        }
+
+        /// <summary>
+        /// Каждое свойство для чтения и записи actual равно свойству expected, вглубь
+        /// </summary>
+        private static void AssertSame(object expected, object actual, string path)
+        {
+            Assert.True(actual != null, path + " потеряно");
+            Type t = expected.GetType();
+            if (t.IsValueType || t == typeof(string))
+            {
+                Assert.True(expected.Equals(actual), path + ": " + expected + " стало " + actual);
+            }
+            else if (expected is IList)
+            {
+                Assert.True(((IList)expected).Count == ((IList)actual).Count, path + ": другое число элементов");
+                for (int i = 0; i < ((IList)expected).Count; i++)
+                {
+                    AssertSame(((IList)expected)[i], ((IList)actual)[i], path + "[" + i + "]");
+                }
+            }
+            else
+            {
+                foreach (PropertyInfo p in t.GetProperties())
+                {
+                    if (p.CanRead && p.CanWrite)
+                    {
+                        AssertSame(p.GetValue(expected, null), p.GetValue(actual, null), path + "." + p.Name);
+                    }
+                }
+            }
+        }
+    }
+}
