@@ -36,8 +36,9 @@ namespace MedStaff.ARM.UI
 			}
 			var app = new App();
 			core.Application = app;
-			// Closing the main window ends the application.
-			app.ShutdownMode = ShutdownMode.OnMainWindowClose;
+			// Until the main window is shown, closing the auth or settings window does not end the
+			// application.
+			app.ShutdownMode = ShutdownMode.OnExplicitShutdown;
 			// A false result from the old-data check stops startup before accounts, settings or
 			// backups are loaded.
 			if (!OldData.Instance.Check(true))
@@ -84,21 +85,21 @@ namespace MedStaff.ARM.UI
 			EmpFilter.Instance.FilterGeneral = new EmpFilterGeneral();
 			// Both filters are assigned before MainWindow is constructed.
 			EmpFilter.Instance.FilterExtended = new EmpFilterExtended();
+			// привили внешнему виду красивый вид (до создания главного окна)
+			app.Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri("pack://application:,,,/MedStaff;component/Themes/Generic.xaml") });
 			var window = new MainWindow();
-            // ShowDialog runs its own message loop and blocks, so the log line and Run below only
-            // happen after this window closes.
-            window.ShowDialog();
+			// Closing the main window ends the application.
+			app.MainWindow = window;
+			app.ShutdownMode = ShutdownMode.OnMainWindowClose;
 
 			core.Log("Запуск приложения");
-			app.Run();
+			app.Run(window);
 		}
 
         protected override void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
 
-            // привили внешнему виду красивый вид
-            Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri("pack://application:,,,/MedStaff;component/Themes/Generic.xaml") });
             // OnExit uses this field to save and log.
             this.core = Core.Instance;
         }
