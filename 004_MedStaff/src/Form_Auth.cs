@@ -206,7 +206,7 @@ namespace MedStaff
 					this.label4.Visible = true;
 				}
 			}
-			else if (this.IsFirtTime || ((this.textBox1.Text == this.currentUser.Login) && (Crypto.getMd5Hash(this.textBox2.Text) == this.currentUser.Password)))
+			else if ((this.textBox1.Text == this.currentUser.Login) && (Crypto.getMd5Hash(this.textBox2.Text) == this.currentUser.Password))
 			{
 				this.Passed = true;
 				base.Close();
@@ -258,7 +258,7 @@ namespace MedStaff
 						this.label4.Visible = true;
 					}
 				}
-				else if (this.IsFirtTime || ((this.textBox1.Text == this.currentUser.Login) && (Crypto.getMd5Hash(this.textBox2.Text) == this.currentUser.Password)))
+				else if ((this.textBox1.Text == this.currentUser.Login) && (Crypto.getMd5Hash(this.textBox2.Text) == this.currentUser.Password))
 				{
 					this.Passed = true;
 					base.Close();

@@ -330,7 +330,7 @@ namespace MedStaff
 			SetDateValue(this.dtp_Birthdate, this.employee.Birthdate);
 			SetDateValue(this.dtp_Deathdate, this.employee.Deathdate);
 			this.cmb_Sex.SelectedIndex = this.employee.Sex == SexEnum.Female ? 1 : 0;
-			this.txt_SNILS.Text = this.employee.SNILS;
+			this.txt_SNILS.Text = this.employee.SNILS ?? string.Empty;
 			this.txt_INN.Text = this.employee.INN;
 			this.txt_Phone.Text = this.employee.Phone;
 			helper.TextControlSetValue(this.txt_DocumentType, this.employee.Document.Type);

@@ -53,7 +53,7 @@ namespace MedStaff
 			ListGrid.Pick<Subdivision>(this.grid_Staff, "Branch", "Подразделение", SystemVariables.MainForm.SubdivisionList, true);
 			ListGrid.Text(this.grid_Staff, "Unit", "Название подразделения");
 			ListGrid.Pick<Post>(this.grid_Staff, "StuffPost", "Должность", SystemVariables.MainForm.PostList, true);
-			ListGrid.Text(this.grid_Staff, "Quantity", "Количество").DefaultCellStyle.Format = "";
+			ListGrid.Text(this.grid_Staff, "Quantity", "Количество");
 			ListGrid.Text(this.grid_Staff, "Comment", "Комментарий");
 			this.btn_Add.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
 			this.btn_Add.Location = new Point(12, 322);

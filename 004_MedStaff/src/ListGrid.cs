@@ -33,7 +33,6 @@ namespace MedStaff
         public static DataGridView Page<T>(TabControl tabs, string name, string caption, List<T> list)
         {
             TabPage page = new TabPage(caption);
-            page.Name = name;
             DataGridView grid = new DataGridView();
             grid.Name = name;
             grid.Dock = DockStyle.Fill;
@@ -69,7 +68,6 @@ namespace MedStaff
             column.HeaderText = header;
             column.AutoSizeMode = DataGridViewAutoSizeColumnMode.DisplayedCells;
             column.MinimumWidth = 60;
-            column.DefaultCellStyle.Format = "d";
             grid.Columns.Add(column);
             return column;
         }
@@ -115,7 +113,12 @@ namespace MedStaff
         private static void OnCellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
             DataGridView grid = (DataGridView)sender;
-            if (e.ColumnIndex >= 0 && grid.Columns[e.ColumnIndex].Tag is Func<object, object> && !(e.Value is string))
+            if (e.Value is DateTime)
+            {
+                e.Value = ((DateTime)e.Value).ToShortDateString();
+                e.FormattingApplied = true;
+            }
+            else if (e.ColumnIndex >= 0 && grid.Columns[e.ColumnIndex].Tag is Func<object, object> && !(e.Value is string))
             {
                 e.Value = NameOf(e.Value);
                 e.FormattingApplied = true;
