@@ -10,7 +10,8 @@ passed=0; failed=0; rc=0
 for proj in $(dotnet sln MedStaff.slnx list | tr '\\' / | grep "^tests/.*\.csproj$"); do
   name=$(basename "$proj" .csproj)
   dll="$(dirname "$proj")/bin/$name/Debug/$name.dll"
-  out=$(cd "$(dirname "$dll")" && MONO_IOMAP=all xvfb-run -a mono "$runner" "$name.dll" -noshadow -parallel none 2>&1) || rc=1
+  # Each project gets its own HOME, so the registry Mono keeps there starts empty.
+  out=$(cd "$(dirname "$dll")" && HOME=$(mktemp -d) MONO_IOMAP=all xvfb-run -a mono "$runner" "$name.dll" -noshadow -parallel none 2>&1) || rc=1
   echo "$out"
   line=$(echo "$out" | grep -E "Total: [0-9]+" | tail -1)
   if [ -z "$line" ]; then echo "$name: no test summary"; rc=1; continue; fi

@@ -138,6 +138,42 @@ namespace MedStaff.WinForms.Tests
             });
         }
 
+        [Fact]
+        public void StaffListIsSavedAndReadBack()
+        {
+            Ui.Run(ui =>
+            {
+                ui.WriteUser();
+                Main main = new Main(null);
+                main.Show();
+                Ui.Pump();
+                Dictionaries.Post post = main.PostList[0];
+                ui.Dialogs = f =>
+                {
+                    Form_Staff staff = f as Form_Staff;
+                    if (staff == null)
+                    {
+                        return false;
+                    }
+                    Ui.Find<Button>(staff, "btn_Add").PerformClick();
+                    staff.MyList[0].Branch = main.SubdivisionList[0];
+                    staff.MyList[0].StuffPost = post;
+                    staff.MyList[0].Quantity = 2.5M;
+                    Ui.Find<Button>(staff, "btn_OK").PerformClick();
+                    return true;
+                };
+                Ui.Find<Button>(main, "button11").PerformClick();
+                Ui.Pump();
+                main.Close();
+
+                Main again = new Main(null);
+                Assert.True(again.Initialize);
+                StaffEntry entry = Assert.Single(again.StaffEntryList);
+                Assert.Equal(post.ID, entry.StuffPost.ID);
+                Assert.Equal(2.5M, entry.Quantity);
+            });
+        }
+
         private static void WriteEmployees(Ui ui, int count)
         {
             List<Employee> list = new List<Employee>();

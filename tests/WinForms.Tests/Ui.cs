@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
@@ -43,13 +44,34 @@ namespace MedStaff.WinForms.Tests
             timer.Start();
         }
 
+        private static readonly BlockingCollection<Action> Work = new BlockingCollection<Action>();
+        private static Thread thread;
+
         /// <summary>
-        /// Тело теста в отдельном STA-потоке, как в Program.Main
+        /// Тело теста в потоке окон. Поток один на все тесты, как в Program.Main: контекст
+        /// синхронизации WinForms под Mono привязан к первому потоку окон.
         /// </summary>
         public static void Run(Action<Ui> body)
         {
+            lock (Work)
+            {
+                if (thread == null)
+                {
+                    thread = new Thread(() =>
+                    {
+                        foreach (Action action in Work.GetConsumingEnumerable())
+                        {
+                            action();
+                        }
+                    });
+                    thread.IsBackground = true;
+                    thread.SetApartmentState(ApartmentState.STA);
+                    thread.Start();
+                }
+            }
             Exception error = null;
-            Thread thread = new Thread(() =>
+            ManualResetEvent done = new ManualResetEvent(false);
+            Work.Add(() =>
             {
                 try
                 {
@@ -68,11 +90,10 @@ namespace MedStaff.WinForms.Tests
                     {
                         f.Dispose();
                     }
+                    done.Set();
                 }
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            if (!thread.Join(120000))
+            if (!done.WaitOne(120000))
             {
                 throw new TimeoutException("UI thread hangs");
             }
@@ -82,9 +103,6 @@ namespace MedStaff.WinForms.Tests
             }
         }
 
-        /// <summary>
-        /// Справочники через Program.LoadDictionaries, как их грузит Form_Loader
-        /// </summary>
         /// <summary>
         /// Класс Program программы (internal)
         /// </summary>
@@ -104,21 +122,23 @@ namespace MedStaff.WinForms.Tests
 
         private void OnTick(object sender, EventArgs e)
         {
-            Console.Error.WriteLine("DBG forms: " + string.Join(",", Application.OpenForms.Cast<Form>().Select(x => x.GetType().Name + (x.Visible ? "+" : "-"))));
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+            List<Form> forms = Application.OpenForms.Cast<Form>().Where(f => f.Visible && !handled.Contains(f)).ToList();
+            // Сначала закрываются сообщения: пока открыто модальное окно, другие окна ждут
+            List<Form> messages = forms.Where(f => f.GetType().Name == "MessageBoxForm").ToList();
+            foreach (Form f in messages)
             {
-                if (!f.Visible || handled.Contains(f))
-                {
-                    continue;
-                }
+                handled.Add(f);
+                f.Close();
+            }
+            if (messages.Count > 0)
+            {
+                return;
+            }
+            foreach (Form f in forms)
+            {
                 if (Dialogs(f))
                 {
                     handled.Add(f);
-                }
-                else if (f.GetType().Name == "MessageBoxForm")
-                {
-                    handled.Add(f);
-                    f.Close();
                 }
             }
         }
