@@ -17,12 +17,18 @@ namespace MedStaff.ServerMode.Tests
     /// <summary>
     /// Сервер данных (stubs/MSData) в процессе теста, как его поднимает хост: TcpChannel на
     /// 127.0.0.1, свободный порт, своя папка данных. Один на процесс: канал и объект Listner
-    /// регистрируются один раз. Пользователь заведен и настроен, как после первого входа.
+    /// регистрируются один раз, пользователи заводятся до первого запроса. Login настроен, как
+    /// после первого входа; сервер связывает машину с пользователем, вошедшим последним.
     /// </summary>
     internal static class Server
     {
         public const string Login = "ivanov";
         public const string Password = "secret";
+
+        /// <summary>
+        /// Пользователь, который еще не входил (ФИО не задано)
+        /// </summary>
+        public const string NewLogin = "petrov";
         public const string Ogrn = "1027700132195";
         public const long Municipality = 7700000000000;
 
@@ -36,7 +42,9 @@ namespace MedStaff.ServerMode.Tests
         static Server()
         {
             MSDBServer.DataFolder = Folder;
+            AppDomain.CurrentDomain.DomainUnload += delegate { Directory.Delete(Folder, true); };
             MSDBServer.AddUser(Login, Password);
+            MSDBServer.AddUser(NewLogin, Password);
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
-using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -48,8 +47,75 @@ namespace MedStaff.ServerMode.Tests
         }
 
         [Fact]
+        public void FirstStartSavesOptionsOnServerAndReloadsList()
+        {
+            Employee card = (Employee)Fill(typeof(Employee), "Employee");
+            int rows = -1;
+            bool reloadShown = false;
+            using (new Settings("connection", Server.Connection, "repository", Server.Folder, "by", "", "now", ""))
+            {
+                OnUiThread(delegate
+                {
+                    Type program = typeof(Main).Assembly.GetType("MedStaff.Program");
+                    List<Form> handled = new List<Form>();
+                    Timer answer = new Timer { Interval = 100 };
+                    answer.Tick += delegate
+                    {
+                        foreach (Form f in new ArrayList(Application.OpenForms))
+                        {
+                            if (!f.Visible || handled.Contains(f) || f is Main && Application.OpenForms.Count > 1)
+                            {
+                                continue;
+                            }
+                            handled.Add(f);
+                            if (f is Form_Auth)
+                            {
+                                f.Controls.Find("textBox1", true)[0].Text = Server.NewLogin;
+                                f.Controls.Find("textBox2", true)[0].Text = Server.Password;
+                                ((Button)f.Controls.Find("button1", true)[0]).PerformClick();
+                            }
+                            else if (f is Form_Options)
+                            {
+                                f.Controls.Find("txt_FIO", true)[0].Text = "Петров Пётр Петрович";
+                                f.Controls.Find("txt_Territory", true)[0].Tag = ((List<Dictionaries.Territory>)program.GetField("m_TerritoryList").GetValue(null))[0];
+                                f.Controls.Find("txt_Organisation", true)[0].Text = "ГБУЗ Областная больница";
+                                f.Controls.Find("txt_Municipality", true)[0].Tag = new KladrSupport.Kladr { ID = Server.Municipality, Name = "Москва" };
+                                f.Controls.Find("txt_Login", true)[0].Text = Server.NewLogin;
+                                f.Controls.Find("txt_Password", true)[0].Text = Server.Password;
+                                f.Controls.Find("txt_Password2", true)[0].Text = Server.Password;
+                                ((Button)f.Controls.Find("btn_OK", true)[0]).PerformClick();
+                            }
+                            else if (f is Main)
+                            {
+                                // Карточка, внесенная на сервер помимо главного окна (как перенос при импорте), видна после обновления
+                                Server.Send("SetEmployee", Converter.MigrateBack(card), Environment.MachineName);
+                                ToolStripItem reload = (ToolStripItem)typeof(Main).GetField("toolStripStatusLabel12", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+                                reloadShown = reload.Visible;
+                                reload.PerformClick();
+                                rows = ((DataGridView)f.Controls.Find("grid_main", true)[0]).Rows.Count;
+                                f.Close();
+                            }
+                            else if (f.GetType().Name == "MessageBoxForm")
+                            {
+                                f.Close();
+                            }
+                        }
+                    };
+                    answer.Start();
+                    program.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                    answer.Stop();
+                });
+            }
+
+            Assert.Equal("Петров Пётр Петрович", ((MSData.User)Server.Send("Validate", Server.NewLogin, Server.Password)).FIO);
+            Assert.True(reloadShown);
+            Assert.Equal(1, rows);
+        }
+
+        [Fact]
         public void CardLockedByAnotherMachineIsNotDeleted()
         {
+            MSData.User me = (MSData.User)Server.Send("Validate", Server.Login, Server.Password);
             Employee free = (Employee)Fill(typeof(Employee), "Employee");
             Employee locked = (Employee)Fill(typeof(Employee), "Employee");
             Server.Send("SetEmployee", Converter.MigrateBack(free), Environment.MachineName);
@@ -64,7 +130,7 @@ namespace MedStaff.ServerMode.Tests
                     Type program = typeof(Main).Assembly.GetType("MedStaff.Program");
                     BackgroundWorker worker = new BackgroundWorker { WorkerReportsProgress = true };
                     program.GetMethod("LoadDictionaries", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { worker });
-                    Main main = new Main(Converter.MigrateUser((MSData.User)Server.Send("Validate", Server.Login, Server.Password)));
+                    Main main = new Main(Converter.MigrateUser(me));
                     Assert.True(main.Initialize);
                     main.Show();
                     DataGridView grid = (DataGridView)main.Controls.Find("grid_main", true)[0];
