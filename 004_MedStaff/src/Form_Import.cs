@@ -415,6 +415,8 @@ namespace MedStaff
             {
                 var em = (Employee)tree_inner.SelectedNode.Tag;
                 var frm = new Form_Employee(em);
+                frm.SubjectRf = SubjectRf;
+                frm.KladrClassificatorList = KladrClassificatorList;
                 if (DialogResult.OK == frm.ShowDialog())
                 {
                     SystemAdapter.FindAndReplace(SystemVariables.MainForm.EmployeeList, em, frm.FormData);
@@ -515,7 +517,7 @@ namespace MedStaff
             foreach (string file in Directory.GetFiles(path))
             {
                 var dr = dt.NewRow();
-                var s = file.Split('\\');
+                var s = file.Split('\\', '/');
                 dr[0] = s[s.Length - 1].Replace(".dat", "");
                 dr[1] = file;
                 dt.Rows.Add(dr);
@@ -734,7 +736,7 @@ namespace MedStaff
                 }
             }
 
-            PrepareAddressKladrFields(le, worker);
+            PrepareAddressKladrFields(list_transfer, worker);
             foreach (var item in list_transfer)
             {
                 TransferRecord(item);
@@ -809,7 +811,7 @@ namespace MedStaff
         }
 
         /// <summary>
-        /// Проверка на наличие записи с таким же Guid или СНИЛС
+        /// Проверка на наличие записи с таким же Guid или непустым СНИЛС
         /// </summary>
         /// <typeparam name="T"></typeparam>
         /// <param name="list"></param>
@@ -823,7 +825,7 @@ namespace MedStaff
             {
                 Guid id2 = (Guid)(typeof(T).GetProperty("ID").GetValue(item, null));
                 string SNILS2 = typeof(T).GetProperty("SNILS").GetValue(item, null).ToString();
-                if (id2.ToString() == id.ToString() || SNILS2 == SNILS)
+                if (id2.ToString() == id.ToString() || (SNILS2 == SNILS && SNILS.Replace("-", "").Trim().Length > 0))
                 {
                     return id2;
                 }
@@ -845,7 +847,7 @@ namespace MedStaff
             {
                 Guid id2 = (Guid)(typeof(T).GetProperty("ID").GetValue(item, null));
                 string SNILS2 = typeof(T).GetProperty("SNILS").GetValue(item, null).ToString();
-                if (id2.ToString() == id.ToString() || SNILS2 == SNILS)
+                if (id2.ToString() == id.ToString() || (SNILS2 == SNILS && SNILS.Replace("-", "").Trim().Length > 0))
                 {
                     int index = list.IndexOf(item);
                     list[index] = obj;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
@@ -23,6 +24,7 @@ namespace MedStaff.ImportExport.Tests
         private readonly MyRegistry.Handler registry = new MyRegistry.Handler(SystemVariables.RegistryFolder);
         private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
         private readonly HashSet<Form> handled = new HashSet<Form>();
+        private readonly HashSet<Form> seen = new HashSet<Form>();
 
         public readonly string Folder;
         public readonly Main Main;
@@ -48,6 +50,8 @@ namespace MedStaff.ImportExport.Tests
             BackgroundWorker worker = new BackgroundWorker();
             worker.WorkerReportsProgress = true;
             Program.GetMethod("LoadDictionaries", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { worker });
+            // КЛАДР, как его открывает Program.Main, из файлов субъектов рядом с тестами
+            Program.GetProperty("Kladrdata").SetValue(null, new KladrSupport.KladrData(KladrPath));
 
             User user = new User();
             user.ID = Guid.NewGuid();
@@ -74,12 +78,35 @@ namespace MedStaff.ImportExport.Tests
         }
 
         /// <summary>
-        /// Тело теста в отдельном STA-потоке, как в Program.Main; карточки создаются после загрузки справочников
+        /// Один STA-поток для всех тестов, как в Program.Main: под Mono контекст синхронизации
+        /// Windows Forms (через него BackgroundWorker сообщает о завершении) привязан к первому потоку с окнами
+        /// </summary>
+        private static readonly BlockingCollection<Action> Queue = new BlockingCollection<Action>();
+        private static readonly Thread UiThread = StartUiThread();
+
+        private static Thread StartUiThread()
+        {
+            Thread thread = new Thread(() =>
+            {
+                foreach (Action action in Queue.GetConsumingEnumerable())
+                {
+                    action();
+                }
+            });
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            return thread;
+        }
+
+        /// <summary>
+        /// Тело теста в потоке окон; карточки создаются после загрузки справочников
         /// </summary>
         public static void Run(Func<List<Employee>> cards, Action<App> body)
         {
             Exception error = null;
-            Thread thread = new Thread(() =>
+            ManualResetEvent done = new ManualResetEvent(false);
+            Queue.Add(() =>
             {
                 try
                 {
@@ -98,11 +125,10 @@ namespace MedStaff.ImportExport.Tests
                     {
                         f.Dispose();
                     }
+                    done.Set();
                 }
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            if (!thread.Join(120000))
+            if (!done.WaitOne(120000))
             {
                 throw new TimeoutException("UI thread hangs");
             }
@@ -163,6 +189,11 @@ namespace MedStaff.ImportExport.Tests
         /// </summary>
         private static readonly System.Type Program = typeof(Main).Assembly.GetType("MedStaff.Program");
 
+        public static string KladrPath
+        {
+            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Kladr") + Path.DirectorySeparatorChar; }
+        }
+
         private static T First<T>(string list)
         {
             return ((List<T>)Program.GetField(list).GetValue(null))[0];
@@ -219,6 +250,7 @@ namespace MedStaff.ImportExport.Tests
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
             {
+                seen.Add(f);
                 if (!f.Visible || handled.Contains(f))
                 {
                     continue;
@@ -227,25 +259,23 @@ namespace MedStaff.ImportExport.Tests
                 {
                     handled.Add(f);
                     Messages.Add(Field<string>(f, "msgbox_text", f.GetType()));
-                    List<Button> buttons = Field<Button[]>(f, "buttons", f.GetType()).Where(b => b != null).ToList();
-                    Button yes = buttons.FirstOrDefault(b => b.DialogResult == DialogResult.Yes) ?? buttons.FirstOrDefault(b => b.DialogResult == DialogResult.OK);
-                    if (yes != null)
-                    {
-                        yes.PerformClick();
-                    }
-                    else
-                    {
-                        f.Close();
-                    }
+                    MessageBoxButtons buttons = Field<MessageBoxButtons>(f, "msgbox_buttons", f.GetType());
+                    string click = buttons == MessageBoxButtons.YesNo || buttons == MessageBoxButtons.YesNoCancel ? "YesClick" : "OkClick";
+                    f.GetType().GetMethod(click, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { f, EventArgs.Empty });
                 }
                 else
                 {
-                    // Окно отмечается до ответа: ответ может открыть вложенное модальное окно
+                    // Ответ идет вне обработчика таймера: пока он работает, таймер Mono не срабатывает,
+                    // а ответ может открыть вложенное модальное окно
                     handled.Add(f);
-                    if (!Dialogs(f))
+                    Form form = f;
+                    f.BeginInvoke(new Action(() =>
                     {
-                        handled.Remove(f);
-                    }
+                        if (!Dialogs(form))
+                        {
+                            handled.Remove(form);
+                        }
+                    }));
                 }
             }
         }
@@ -253,6 +283,15 @@ namespace MedStaff.ImportExport.Tests
         public void Dispose()
         {
             timer.Stop();
+            // Окна, которые программа закрывает, но не освобождает: под Mono их финализатор
+            // обращается к окну-владельцу, уже освобожденному к тому времени
+            foreach (Form f in seen)
+            {
+                if (f != Main)
+                {
+                    f.Dispose();
+                }
+            }
             foreach (string key in Keys)
             {
                 registry.SetValue(key, saved[key]);

@@ -17,9 +17,11 @@ namespace MedStaff.ImportExport.Tests
             App.Run(() => new List<Employee>(), app =>
             {
                 string file = app.Folder + "staff.xml";
+                Employee valid = App.Card("Кузнецова", "112-233-445-95");
+                valid.Addresses[0].KladrExport = new KladrSupport.KladrData(App.KladrPath).GetTerritory(5002000100000).Single(k => k.ID == 50020001000000100);
                 Employee invalid = App.Card("Сидорова", "123-456-789-01");
                 invalid.TabelNumber = null;
-                SystemAdapter.ListXmlSerialize(new List<Employee> { App.Card("Кузнецова", "112-233-445-95"), invalid }, "Employee", file);
+                SystemAdapter.ListXmlSerialize(new List<Employee> { valid, invalid }, "Employee", file);
                 app.Dialogs = f =>
                 {
                     if (f is Form_Import)
@@ -33,6 +35,7 @@ namespace MedStaff.ImportExport.Tests
                     {
                         App.Find<TextBox>(f, "txt_Path").Text = file;
                         App.Find<Button>(f, "btn_Create").PerformClick();
+                        f.Close();
                         return true;
                     }
                     return false;
@@ -43,6 +46,58 @@ namespace MedStaff.ImportExport.Tests
                 Assert.Contains("Загружено записей: 2", app.Messages);
                 Assert.Equal(new[] { "Кузнецова" }, app.Saved().Select(e => e.Surname));
                 Assert.Equal(new[] { "Кузнецова" }, app.Main.EmployeeList.Select(e => e.Surname));
+                // Уровни адреса заполнены по КЛАДР при переносе
+                AddressEntity a = app.Main.EmployeeList[0].Addresses[0];
+                Assert.Equal(5000000000000, a.SubRf.ID);
+                Assert.Equal(5002000100000, a.level3.ID);
+            });
+        }
+
+        /// <summary>
+        /// Карточки без СНИЛС (документ с ID 9) не считаются одной и той же: импорт добавляет новую, не спрашивая о замене
+        /// </summary>
+        [Fact]
+        public void CardsWithoutSnilsAreNotTakenForDuplicates()
+        {
+            App.Run(() => new List<Employee> { App.Card("Кузнецова", "   -   -   -"), App.Card("Петрова", "112-233-445-95") }, app =>
+            {
+                Dictionaries.DocumentType type = app.Main.DocumentTypeList.Single(t => t.ID == 9);
+                app.Main.EmployeeList[0].Document.Type = type;
+                Employee card = App.Card("Сидорова", "   -   -   -");
+                card.Document.Type = type;
+                card.Document.Number = "654321";
+                string file = app.Folder + "staff.xml";
+                SystemAdapter.ListXmlSerialize(new List<Employee> { card }, "Employee", file);
+                bool asked = false;
+                app.Dialogs = f =>
+                {
+                    if (f is Form_Import)
+                    {
+                        App.Find<Button>(f, "btn_newSource").PerformClick();
+                        App.Find<Button>(f, "btn_transferAll").PerformClick();
+                        f.Close();
+                        return true;
+                    }
+                    if (f is Form_Source)
+                    {
+                        App.Find<TextBox>(f, "txt_Path").Text = file;
+                        App.Find<Button>(f, "btn_Create").PerformClick();
+                        f.Close();
+                        return true;
+                    }
+                    if (f is Form_Alert)
+                    {
+                        asked = true;
+                        f.Close();
+                        return true;
+                    }
+                    return false;
+                };
+
+                App.Find<Button>(app.Main, "button7").PerformClick();
+
+                Assert.False(asked);
+                Assert.Equal(new[] { "Кузнецова", "Петрова", "Сидорова" }, app.Saved().Select(e => e.Surname).OrderBy(x => x));
             });
         }
 
@@ -83,6 +138,32 @@ namespace MedStaff.ImportExport.Tests
                 List<string> cells = XDocument.Load(app.Folder + "export.xls").Descendants(ss + "Data").Select(d => d.Value).ToList();
                 Assert.Contains("Кузнецова", cells);
                 Assert.Contains("Петрова", cells);
+            });
+        }
+
+        [Fact]
+        public void XlsLabelExportsTheGridRows()
+        {
+            App.Run(() => new List<Employee> { App.Card("Кузнецова", "112-233-445-95"), App.Card("Петрова", "123-456-789-01") }, app =>
+            {
+                string file = app.Folder + "grid.xls";
+                app.Dialogs = f =>
+                {
+                    if (f.GetType().Name == "DialogForm")
+                    {
+                        App.AnswerFileDialog(App.Field<SaveFileDialog>(app.Main, "saveFileDialog1"), file);
+                        return true;
+                    }
+                    return false;
+                };
+
+                App.Field<ToolStripStatusLabel>(app.Main, "ExportSerchResultsInToExcel").PerformClick();
+
+                Assert.Equal(new[] { "Экспортировано 2 строк" }, app.Messages);
+                XNamespace ss = "urn:schemas-microsoft-com:office:spreadsheet";
+                List<string> cells = XDocument.Load(file).Descendants(ss + "Data").Select(d => d.Value).ToList();
+                Assert.Contains("Кузнецова Анна Викторовна", cells);
+                Assert.Contains("Петрова Анна Викторовна", cells);
             });
         }
 

@@ -93,10 +93,10 @@ namespace MedStaff.Import
                         employee.EmployeeRecords = records;
                     }
                 }
-                // The output name is the last backslash-separated part of path plus ".dat". For
-                // example, C:\in\staff.xml becomes staff.xml.dat, so an import of a file with the
-                // same name overwrites the earlier result.
-                string[] filePath = path.Split('\\');
+                // The output name is the last backslash- or slash-separated part of path plus
+                // ".dat". For example, C:\in\staff.xml becomes staff.xml.dat, so an import of a file
+                // with the same name overwrites the earlier result.
+                string[] filePath = path.Split('\\', '/');
                 string newFileName = filePath[filePath.Length - 1] + ".dat";
                 _adapter.ListBinarySerialize(employees, targetPath + newFileName);
                 return employees.Count;
@@ -329,7 +329,7 @@ namespace MedStaff.Import
                     row++;
 
                 }
-                string[] filePath = path.Split('\\');
+                string[] filePath = path.Split('\\', '/');
                 string newFileName = filePath[filePath.Length - 1] + ".dat";
                 _adapter.ListBinarySerialize(employees, targetPath + newFileName);
                 return employees.Count;
@@ -555,7 +555,7 @@ namespace MedStaff.Import
 
                     employees.Add(employee);
                 }
-                string[] filePath = path.Split('\\');
+                string[] filePath = path.Split('\\', '/');
                 string newFileName = filePath[filePath.Length - 1] + ".dat";
                 _adapter.ListBinarySerialize(employees, targetPath + newFileName);
                 return employees.Count;
