@@ -11,7 +11,7 @@ for proj in $(dotnet sln MedStaff.slnx list | tr '\\' / | grep "^tests/.*\.cspro
   name=$(basename "$proj" .csproj)
   dll="$(dirname "$proj")/bin/$name/Debug/$name.dll"
   # Each project gets its own HOME, so the registry Mono keeps there starts empty.
-  out=$(cd "$(dirname "$dll")" && HOME=$(mktemp -d) MONO_IOMAP=all xvfb-run -a mono "$runner" "$name.dll" -noshadow -parallel none 2>&1) || rc=1
+  out=$(cd "$(dirname "$dll")" && HOME=$(mktemp -d) MONO_IOMAP=all timeout 900 xvfb-run -a mono "$runner" "$name.dll" -noshadow -parallel none 2>&1) || rc=1
   echo "$out"
   line=$(echo "$out" | grep -E "Total: [0-9]+" | tail -1)
   if [ -z "$line" ]; then echo "$name: no test summary"; rc=1; continue; fi
