@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using MedStaff.Domain;
 using MedStaff.Serialization;
+using MedStaff.Tests;
 using Xunit;
 
 namespace MedStaff.ImportExport.Tests

@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using MedStaff.Dictionaries;
 using MedStaff.Domain;
+using MedStaff.Tests;
 using Xunit;
 
 namespace MedStaff.Print.Tests

@@ -7,6 +7,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using MedStaff.Domain;
+using MedStaff.Tests;
 using Xunit;
 using ZXing;
 

@@ -79,30 +79,4 @@ namespace MedStaff.ServerMode.Tests
             return (List<MSData.Employee>)Send("GetList", Environment.MachineName);
         }
     }
-
-    /// <summary>
-    /// Значения реестра программы на время теста (connection, repository), потом прежние
-    /// </summary>
-    internal sealed class Settings : IDisposable
-    {
-        private readonly MyRegistry.Handler registry = new MyRegistry.Handler(SystemVariables.RegistryFolder);
-        private readonly Dictionary<string, string> saved = new Dictionary<string, string>();
-
-        public Settings(params string[] keysAndValues)
-        {
-            for (int i = 0; i < keysAndValues.Length; i += 2)
-            {
-                saved[keysAndValues[i]] = registry.GetValue(keysAndValues[i]);
-                registry.SetValue(keysAndValues[i], keysAndValues[i + 1]);
-            }
-        }
-
-        public void Dispose()
-        {
-            foreach (KeyValuePair<string, string> pair in saved)
-            {
-                registry.SetValue(pair.Key, pair.Value);
-            }
-        }
-    }
 }

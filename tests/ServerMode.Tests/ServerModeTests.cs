@@ -1,14 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Data;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
-using Timer = System.Windows.Forms.Timer;
 using MedStaff.Domain;
 using MedStaff.Serialization;
+using MedStaff.Tests;
 using MedStaff.Utils;
 using MedStaffBusiness;
 using Xunit;
@@ -31,8 +29,9 @@ namespace MedStaff.ServerMode.Tests
         [Fact]
         public void SignInAsksServerAndKeepsOrganisation()
         {
-            using (new Settings("connection", Server.Connection))
+            App.Run(app =>
             {
+                app.SetRegistry("connection", Server.Connection);
                 Form_Auth right = SignIn(Server.Password);
                 Form_Auth wrong = SignIn("wrong");
 
@@ -43,7 +42,7 @@ namespace MedStaff.ServerMode.Tests
                 Assert.Equal(Server.Municipality, right.NetUser.UZ.KladrMunicipality.ID);
                 Assert.False(wrong.Passed);
                 Assert.Null(wrong.NetUser);
-            }
+            });
         }
 
         [Fact]
@@ -52,60 +51,47 @@ namespace MedStaff.ServerMode.Tests
             Employee card = (Employee)Fill(typeof(Employee), "Employee");
             int rows = -1;
             bool reloadShown = false;
-            using (new Settings("connection", Server.Connection, "repository", Server.Folder, "by", "", "now", ""))
+            App.Run(app =>
             {
-                OnUiThread(delegate
+                app.SetRegistry("connection", Server.Connection);
+                app.SetRegistry("repository", Server.Folder);
+                app.Dialogs = f =>
                 {
-                    Type program = typeof(Main).Assembly.GetType("MedStaff.Program");
-                    List<Form> handled = new List<Form>();
-                    Timer answer = new Timer { Interval = 100 };
-                    answer.Tick += delegate
+                    if (f is Main && Application.OpenForms.Count > 1)
                     {
-                        foreach (Form f in new ArrayList(Application.OpenForms))
-                        {
-                            if (!f.Visible || handled.Contains(f) || f is Main && Application.OpenForms.Count > 1)
-                            {
-                                continue;
-                            }
-                            handled.Add(f);
-                            if (f is Form_Auth)
-                            {
-                                f.Controls.Find("textBox1", true)[0].Text = Server.NewLogin;
-                                f.Controls.Find("textBox2", true)[0].Text = Server.Password;
-                                ((Button)f.Controls.Find("button1", true)[0]).PerformClick();
-                            }
-                            else if (f is Form_Options)
-                            {
-                                f.Controls.Find("txt_FIO", true)[0].Text = "Петров Пётр Петрович";
-                                f.Controls.Find("txt_Territory", true)[0].Tag = ((List<Dictionaries.Territory>)program.GetField("m_TerritoryList").GetValue(null))[0];
-                                f.Controls.Find("txt_Organisation", true)[0].Text = "ГБУЗ Областная больница";
-                                f.Controls.Find("txt_Municipality", true)[0].Tag = new KladrSupport.Kladr { ID = Server.Municipality, Name = "Москва" };
-                                f.Controls.Find("txt_Login", true)[0].Text = Server.NewLogin;
-                                f.Controls.Find("txt_Password", true)[0].Text = Server.Password;
-                                f.Controls.Find("txt_Password2", true)[0].Text = Server.Password;
-                                ((Button)f.Controls.Find("btn_OK", true)[0]).PerformClick();
-                            }
-                            else if (f is Main)
-                            {
-                                // Карточка, внесенная на сервер помимо главного окна (как перенос при импорте), видна после обновления
-                                Server.Send("SetEmployee", Converter.MigrateBack(card), Environment.MachineName);
-                                ToolStripItem reload = (ToolStripItem)typeof(Main).GetField("toolStripStatusLabel12", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
-                                reloadShown = reload.Visible;
-                                reload.PerformClick();
-                                rows = ((DataGridView)f.Controls.Find("grid_main", true)[0]).Rows.Count;
-                                f.Close();
-                            }
-                            else if (f.GetType().Name == "MessageBoxForm")
-                            {
-                                f.Close();
-                            }
-                        }
-                    };
-                    answer.Start();
-                    program.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-                    answer.Stop();
-                });
-            }
+                        return false;
+                    }
+                    if (f is Form_Auth)
+                    {
+                        f.Controls.Find("textBox1", true)[0].Text = Server.NewLogin;
+                        f.Controls.Find("textBox2", true)[0].Text = Server.Password;
+                        ((Button)f.Controls.Find("button1", true)[0]).PerformClick();
+                    }
+                    else if (f is Form_Options)
+                    {
+                        f.Controls.Find("txt_FIO", true)[0].Text = "Петров Пётр Петрович";
+                        f.Controls.Find("txt_Territory", true)[0].Tag = App.First<Dictionaries.Territory>("m_TerritoryList");
+                        f.Controls.Find("txt_Organisation", true)[0].Text = "ГБУЗ Областная больница";
+                        f.Controls.Find("txt_Municipality", true)[0].Tag = new KladrSupport.Kladr { ID = Server.Municipality, Name = "Москва" };
+                        f.Controls.Find("txt_Login", true)[0].Text = Server.NewLogin;
+                        f.Controls.Find("txt_Password", true)[0].Text = Server.Password;
+                        f.Controls.Find("txt_Password2", true)[0].Text = Server.Password;
+                        ((Button)f.Controls.Find("btn_OK", true)[0]).PerformClick();
+                    }
+                    else if (f is Main)
+                    {
+                        // Карточка, внесенная на сервер помимо главного окна (как перенос при импорте), видна после обновления
+                        Server.Send("SetEmployee", Converter.MigrateBack(card), Environment.MachineName);
+                        ToolStripItem reload = App.Field<ToolStripItem>(f, "toolStripStatusLabel12");
+                        reloadShown = reload.Visible;
+                        reload.PerformClick();
+                        rows = ((DataGridView)f.Controls.Find("grid_main", true)[0]).Rows.Count;
+                        f.Close();
+                    }
+                    return true;
+                };
+                App.Program.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            });
 
             Assert.Equal("Петров Пётр Петрович", ((MSData.User)Server.Send("Validate", Server.NewLogin, Server.Password)).FIO);
             Assert.True(reloadShown);
@@ -123,72 +109,29 @@ namespace MedStaff.ServerMode.Tests
             Assert.Equal("", Server.Send("TryBlock", locked.ID, "OTHER").ToString());
             List<Employee> shown = null;
 
-            using (new Settings("connection", Server.Connection, "repository", Server.Folder, "by", "", "now", ""))
+            App.Run(app =>
             {
-                OnUiThread(delegate
+                app.SetRegistry("connection", Server.Connection);
+                app.SetRegistry("repository", Server.Folder);
+                Main main = new Main(Converter.MigrateUser(me));
+                Assert.True(main.Initialize);
+                main.Show();
+                DataGridView grid = (DataGridView)main.Controls.Find("grid_main", true)[0];
+                foreach (DataGridViewRow row in grid.Rows)
                 {
-                    Type program = typeof(Main).Assembly.GetType("MedStaff.Program");
-                    BackgroundWorker worker = new BackgroundWorker { WorkerReportsProgress = true };
-                    program.GetMethod("LoadDictionaries", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { worker });
-                    Main main = new Main(Converter.MigrateUser(me));
-                    Assert.True(main.Initialize);
-                    main.Show();
-                    DataGridView grid = (DataGridView)main.Controls.Find("grid_main", true)[0];
-                    foreach (DataGridViewRow row in grid.Rows)
-                    {
-                        string id = ((DataRowView)row.DataBoundItem).Row["ID"].ToString();
-                        row.Selected = id == free.ID.ToString() || id == locked.ID.ToString();
-                    }
-                    // "Удалить выбранные карточки?" - да; "заблокирована" - закрыть
-                    Timer answer = new Timer { Interval = 100 };
-                    answer.Tick += delegate
-                    {
-                        foreach (Form f in new ArrayList(Application.OpenForms))
-                        {
-                            if (f.GetType().Name == "MessageBoxForm" && f.Visible)
-                            {
-                                f.DialogResult = DialogResult.Yes;
-                            }
-                        }
-                    };
-                    answer.Start();
-                    ((Button)main.Controls.Find("button2", true)[0]).PerformClick();
-                    answer.Stop();
-                    shown = main.EmployeeList;
-                    main.Close();
-                });
-            }
+                    string id = ((DataRowView)row.DataBoundItem).Row["ID"].ToString();
+                    row.Selected = id == free.ID.ToString() || id == locked.ID.ToString();
+                }
+                // "Удалить выбранные карточки?" - да; "заблокирована" - закрыть
+                ((Button)main.Controls.Find("button2", true)[0]).PerformClick();
+                shown = main.EmployeeList;
+                main.Close();
+            });
 
             Assert.DoesNotContain(shown, x => x.ID == free.ID);
             Assert.DoesNotContain(Server.List(), x => x.ID == free.ID);
             Assert.Contains(shown, x => x.ID == locked.ID);
             Assert.Contains(Server.List(), x => x.ID == locked.ID);
-        }
-
-        /// <summary>
-        /// Формы в отдельном STA-потоке, как в Program.Main
-        /// </summary>
-        private static void OnUiThread(ThreadStart body)
-        {
-            Exception error = null;
-            Thread thread = new Thread(delegate()
-            {
-                try
-                {
-                    body();
-                }
-                catch (Exception ex)
-                {
-                    error = ex;
-                }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            Assert.True(thread.Join(60000), "окно не закрылось");
-            if (error != null)
-            {
-                throw new Exception(error.Message, error);
-            }
         }
 
         /// <summary>

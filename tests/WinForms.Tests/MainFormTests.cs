@@ -5,6 +5,7 @@ using MedStaff.Domain;
 using MedStaff.Serialization;
 using MedStaffBusiness;
 using Xunit;
+using Ui = MedStaff.Tests.App;
 
 namespace MedStaff.WinForms.Tests
 {
@@ -28,7 +29,7 @@ namespace MedStaff.WinForms.Tests
                     if (f is Form_Options)
                     {
                         Ui.Find<TextBox>(f, "txt_FIO").Text = "Иванов Иван Иванович";
-                        Ui.Find<TextBox>(f, "txt_Territory").Tag = Ui.Territory;
+                        Ui.Find<TextBox>(f, "txt_Territory").Tag = Ui.First<Dictionaries.Territory>("m_TerritoryList");
                         Ui.Find<TextBox>(f, "txt_Organisation").Text = "ГБУЗ Областная больница";
                         Ui.Find<TextBox>(f, "txt_Login").Text = "ivanov";
                         Ui.Find<TextBox>(f, "txt_Password").Text = "secret";
