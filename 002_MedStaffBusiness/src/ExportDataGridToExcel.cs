@@ -1,6 +1,5 @@
 namespace MedStaffBusiness
 {
-    using System;
     using System.Windows.Forms;
     using MedStaffBusiness.Excel;
 
@@ -21,23 +20,7 @@ namespace MedStaffBusiness
         /// </summary>
         public int Export(DataGridView grid)
         {
-            int counter = 0;
-            ExcelData xls = new ExcelData();
-
-            try
-            {
-                Workbook m_book = xls.GetExcelSheet();
-                counter = xls.DataGridToExcel(grid, m_book, _path);
-                m_book.Close();
-                xls.ExcelApplication.Quit();
-            }
-            catch (Exception ex)
-            {
-                xls.ExcelApplication.Quit();
-                throw new ApplicationException("Ошибка экспорта в Excel", ex);
-            }
-
-            return counter;
+            return ExcelData.Export(delegate(ExcelData xls, Workbook m_book) { return xls.DataGridToExcel(grid, m_book, _path); });
         }
     }
 }

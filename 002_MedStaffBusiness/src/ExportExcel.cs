@@ -23,23 +23,7 @@ namespace MedStaffBusiness
                 throw new ArgumentException("Список экспорта отсутствует");
             }
 
-            int counter = 0;
-            ExcelData xls = new ExcelData();
-
-            try
-            {
-                Workbook m_book = xls.GetExcelSheet();
-                counter = xls.ListExcelSerialize(data, m_book, _path);
-                m_book.Close();
-                xls.ExcelApplication.Quit();
-            }
-            catch (Exception ex)
-            {
-                xls.ExcelApplication.Quit();
-                throw new ApplicationException("Ошибка экспорта в Excel", ex);
-            }
-
-            return counter;
+            return ExcelData.Export(delegate(ExcelData xls, Workbook m_book) { return xls.ListExcelSerialize(data, m_book, _path); });
         }
     }
 }

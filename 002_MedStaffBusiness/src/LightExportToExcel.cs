@@ -31,26 +31,7 @@ namespace MedStaffBusiness
                 throw new ArgumentException("Список экспорта пуст");
             }
 
-            int counter = 0;
-            ExcelData xls = new ExcelData();
-
-            try
-            {
-                Workbook m_book = xls.GetExcelSheet();
-                counter = xls.LightExcelExport(data, m_book, _path);
-                // The workbook is closed before Quit so that the application does not stay open
-                // holding the file.
-                m_book.Close();
-                xls.ExcelApplication.Quit();
-            }
-            catch (Exception ex)
-            {
-                // Quit also runs on failure, so no hidden application instance is left behind.
-                xls.ExcelApplication.Quit();
-                throw new ApplicationException("Ошибка экспорта в Excel", ex);
-            }
-
-            return counter;
+            return ExcelData.Export(delegate(ExcelData xls, Workbook m_book) { return xls.LightExcelExport(data, m_book, _path); });
         }
     }
 }

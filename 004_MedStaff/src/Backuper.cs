@@ -33,7 +33,7 @@ namespace MedStaff
         #endregion
 
         #region Свойства
-        string AutoName
+        public string AutoName
         {
             get
             {

@@ -144,7 +144,7 @@ namespace MedStaff
 
 		private void btn_Backup_Click(object sender, EventArgs e)
 		{
-			this._adapter.ListBinarySerialize<Employee>(SystemVariables.MainForm.EmployeeList, this.backuper.dir + "auto_" + DateTime.Now.Ticks + ".dat");
+			this._adapter.ListBinarySerialize<Employee>(SystemVariables.MainForm.EmployeeList, this.backuper.AutoName);
 			this.RefreshList();
 		}
 

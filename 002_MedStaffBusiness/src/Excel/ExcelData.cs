@@ -50,6 +50,33 @@ namespace MedStaffBusiness.Excel
         #region Factory.
 
         /// <summary>
+        /// Создает книгу, выполняет выгрузку write и закрывает Excel; возвращает ее результат
+        /// </summary>
+        public static int Export(Func<ExcelData, Workbook, int> write)
+        {
+            int counter = 0;
+            ExcelData xls = new ExcelData();
+
+            try
+            {
+                Workbook m_book = xls.GetExcelSheet();
+                counter = write(xls, m_book);
+                // The workbook is closed before Quit so that the application does not stay open
+                // holding the file.
+                m_book.Close();
+                xls.ExcelApplication.Quit();
+            }
+            catch (Exception ex)
+            {
+                // Quit also runs on failure, so no hidden application instance is left behind.
+                xls.ExcelApplication.Quit();
+                throw new ApplicationException("Ошибка экспорта в Excel", ex);
+            }
+
+            return counter;
+        }
+
+        /// <summary>
         /// Создает книгу Excel
         /// </summary>
         /// <returns></returns>
