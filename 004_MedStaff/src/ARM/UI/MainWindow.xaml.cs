@@ -51,18 +51,21 @@ namespace MedStaff.ARM.UI
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            Reload();
+            Reload(false);
             AutoUpdateManager.Instance.Refresh();
         }
 
         #region Список сотрудников
 
         /// <summary>
-        /// Пересчитывает сведения о ставках и заново строит список (фильтр, сортировка)
+        /// Заново строит список (фильтр, сортировка); после изменения данных (recount) сначала
+        /// пересчитывает сведения о ставках. При загрузке и восстановлении их уже пересчитали
+        /// Core и BackupManager.
         /// </summary>
-        private void Reload()
+        private void Reload(bool recount = true)
         {
-            StaffData.Instance.Update();
+            if (recount)
+                StaffData.Instance.Update();
             var filter = EmpFilter.Instance;
             items = core.Employees
                 .Where(e => !filter.IsEnabled || filter.Check(e))
@@ -108,7 +111,7 @@ namespace MedStaff.ARM.UI
             var direction = e.Column.SortDirection == ListSortDirection.Ascending ? ListSortDirection.Descending : ListSortDirection.Ascending;
             uiSettings.EmployeeSortDescriptions = new List<SortDescriptionInfo> { new SortDescriptionInfo(path, direction) };
             SaveUISettings();
-            Reload();
+            Reload(false);
         }
 
         private void PageSize_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -144,7 +147,7 @@ namespace MedStaff.ARM.UI
             filter.FilterExtended.IsFired = chkIsFired.IsChecked == true;
             filter.IsEnabled = true;
             page = 0;
-            Reload();
+            Reload(false);
         }
 
         private void FilterReset_Click(object sender, RoutedEventArgs e)
@@ -155,7 +158,7 @@ namespace MedStaff.ARM.UI
             EmpFilter.Instance.FilterExtended = new EmpFilterExtended();
             EmpFilter.Instance.IsEnabled = false;
             page = 0;
-            Reload();
+            Reload(false);
         }
 
         private void Columns_Click(object sender, RoutedEventArgs e)
@@ -171,7 +174,7 @@ namespace MedStaff.ARM.UI
                 columns.Columns = window.Columns.ToList();
                 columns.BindCategories();
                 ColumnHelper.SetupColumns(datEmployees, columns);
-                Reload();
+                Reload(false);
             }
         }
 
@@ -262,7 +265,7 @@ namespace MedStaff.ARM.UI
         private void Command_Backup(object sender, ExecutedRoutedEventArgs e)
         {
             var window = new BackupWindow { Owner = this };
-            window.Restored += (s, args) => Reload();
+            window.Restored += (s, args) => Reload(false);
             window.ShowDialog();
         }
 
