@@ -2,6 +2,7 @@ namespace MedStaff
 {
 	using MedStaff.Dictionaries;
 	using MedStaff.Domain;
+	using MedStaff.Errors;
 	using System;
 	using System.Collections.Generic;
 	using System.ComponentModel;
@@ -126,6 +127,17 @@ namespace MedStaff
 		private void btn_OK_Click(object sender, EventArgs e)
 		{
 			this.grid_Records.EndEdit();
+			// Главное окно читает тип занятия должности у каждой записи (Employee.Subdivision)
+			ErrorWriter err = new ErrorWriter();
+			foreach (CardRecord record in this.employee.EmployeeRecords)
+			{
+				err.Write(Error.ВОднойИзТрудовыхЗаписейНеУказанТипЗанятияДолжности, record.RecordPositionType != null);
+			}
+			if (err.list.Count > 0)
+			{
+				MessageBox.Show(string.Join("\r\n", new List<string>(err.ErrorsList()).ToArray()), "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
+			}
 			this.employee.ChangeTime = DateTime.Now;
 			this.FormData = this.employee;
 			base.DialogResult = DialogResult.OK;

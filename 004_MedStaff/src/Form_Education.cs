@@ -2,6 +2,7 @@ namespace MedStaff
 {
 	using MedStaff.Dictionaries;
 	using MedStaff.Domain;
+	using MedStaff.Errors;
 	using System;
 	using System.Collections.Generic;
 	using System.ComponentModel;
@@ -165,6 +166,30 @@ namespace MedStaff
 			foreach (TabPage page in this.tabControl1.TabPages)
 			{
 				((DataGridView)page.Controls[0]).EndEdit();
+			}
+			// Поиск главного окна читает эти поля без проверки на пустое значение
+			ErrorWriter err = new ErrorWriter();
+			foreach (DiplomaEducation diploma in this.employee.EmployeeSpecialities)
+			{
+				err.Write(Error.СпециальностьПоДипломуВОднойИзЗаписейНеУказанТипОбразования, diploma.Type != null);
+				err.Write(Error.СпециальностьПоДипломуВОднойИзЗаписейНеУказанаСпециальность, diploma.GraduationSpeciality != null);
+			}
+			foreach (PostGraduateEducation post in this.employee.EmployeePostGraduateEducation)
+			{
+				err.Write(Error.ПослевузовскоеНеУказанаСпециальность, post.PostGraduationSpeciality != null);
+			}
+			foreach (Retrainment retrainment in this.employee.EmployeeRetrainment)
+			{
+				err.Write(Error.ПереподготовкаНеУказанаСпециальность, retrainment.EducationSpeciality != null);
+			}
+			foreach (Qualification qualification in this.employee.EmployeeQualification)
+			{
+				err.Write(Error.КвалификацияНеУказанаКатегория, qualification.Category != null);
+			}
+			if (err.list.Count > 0)
+			{
+				MessageBox.Show(string.Join("\r\n", new List<string>(err.ErrorsList()).ToArray()), "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
 			}
 			this.employee.ChangeTime = DateTime.Now;
 			this.FormData = this.employee;

@@ -4,6 +4,7 @@ namespace MedStaff
 	using MedStaff.Dictionaries;
 	using MedStaff.Domain;
 	using MedStaff.Domain.Utils;
+	using MedStaffBusiness;
 	using System;
 	using System.Collections.Generic;
 	using System.ComponentModel;
@@ -226,7 +227,6 @@ namespace MedStaff
 			ListGrid.Text(this.grid_Addresses, "Housing", "Корпус");
 			ListGrid.Text(this.grid_Addresses, "Building", "Строение");
 			ListGrid.Text(this.grid_Addresses, "Apartment", "Квартира");
-			this.grid_Addresses.CellFormatting += new DataGridViewCellFormattingEventHandler(this.grid_Addresses_CellFormatting);
 			this.grid_Awards = ListGrid.Page<Award>(this.tabControl1, "grid_Awards", "Награды", this.employee.EmployeeAwards);
 			ListGrid.Text(this.grid_Awards, "Name", "Название");
 			ListGrid.Text(this.grid_Awards, "Number", "Номер");
@@ -262,6 +262,7 @@ namespace MedStaff
 			this.Font = new Font("Tahoma", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0xcc);
 			base.MinimizeBox = false;
 			base.Name = "Form_Employee";
+			base.Load += new EventHandler(this.Form_Employee_Load);
 			base.ShowInTaskbar = false;
 			base.StartPosition = FormStartPosition.CenterParent;
 			this.Text = "Карточка сотрудника";
@@ -318,6 +319,14 @@ namespace MedStaff
 		private static DateTime? GetDateValue(DateTimePicker date)
 		{
 			return date.Checked ? (DateTime?)date.Value.Date : null;
+		}
+
+		/// <summary>
+		/// Адрес, прочитанный из файла, хранит только код КЛАДР: уровни заполняются по нему, как при импорте и экспорте
+		/// </summary>
+		private void Form_Employee_Load(object sender, EventArgs e)
+		{
+			new AddressManager(this.SubjectRf, null, Program.Kladrdata).FillAddress(new List<Employee> { this.employee });
 		}
 
 		private void FillControls()
@@ -496,23 +505,6 @@ namespace MedStaff
 				kladr.TerritoryId = selected.ID;
 			}
 			return null;
-		}
-
-		/// <summary>
-		/// Адрес, прочитанный из файла, хранит только код КЛАДР (KladrExport)
-		/// </summary>
-		private void grid_Addresses_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
-		{
-			if (e.RowIndex < 0 || this.grid_Addresses.Columns[e.ColumnIndex].DataPropertyName != "TextAddress")
-			{
-				return;
-			}
-			AddressEntity address = (AddressEntity)((BindingSource)this.grid_Addresses.DataSource)[e.RowIndex];
-			if (address.SubRf == null && address.KladrExport != null)
-			{
-				e.Value = address.KladrExport.Name;
-				e.FormattingApplied = true;
-			}
 		}
 	}
 }
