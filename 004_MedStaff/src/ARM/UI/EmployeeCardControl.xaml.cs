@@ -54,11 +54,11 @@ namespace MedStaff.ARM.UI
 				}
 
 				// Адреса
-				if (!ARMCore.UI.ValidationHelper.CheckListValid(employee.AddressList, tabAddress, datAddressList, e => validator.IsValid(e)))
+				if (!ARMCore.UI.ValidationHelper.CheckListValid(employee.AddressList, tabAddress, datAddressList, e => IsListItemValid(validator, e, employee.AddressList, tabAddress)))
 					return false;
 
 				// Поощрения
-				if (!ARMCore.UI.ValidationHelper.CheckListValid(employee.AwardList, tabAwards, datAwardList, e => validator.IsValid(e)))
+				if (!ARMCore.UI.ValidationHelper.CheckListValid(employee.AwardList, tabAwards, datAwardList, e => IsListItemValid(validator, e, employee.AwardList, tabAwards)))
 					return false;
 
 				// Checked after the per-row address checks, so an empty list is reported only once

@@ -65,6 +65,20 @@ namespace MedStaff.ARM.UI
             }
         }
 
+        /// <summary>
+        /// Checks one item of a list for ValidationHelper.CheckListValid. An invalid item is reported
+        /// in a message box that names its tab, its position in the list and the validator's
+        /// messages, as CheckListValid itself only selects the row.
+        /// </summary>
+        protected static bool IsListItemValid<T>(Valid.Validator validator, T item, System.Collections.Generic.IList<T> list, TabItem tab) where T : class
+        {
+            var result = validator.Validate(item);
+            if (!result.IsValid)
+                ARMCore.MessageBoxHelper.ShowError(string.Format("{0}: запись {1} заполнена неверно:{2}{3}", tab.Header, list.IndexOf(item) + 1,
+                    Environment.NewLine, EmployeeValidator.GetValidationErrorMessage(result.AsValidationError())));
+            return result.IsValid;
+        }
+
         protected virtual void OnEmployeeChanged() { }
         protected virtual void CheckWarnings() { }
 

@@ -25,22 +25,22 @@ namespace MedStaff.ARM.UI
 					var validator = Core.Instance.Validator;
 					var employee = Employee.__Model;
 
-					if (!ValidationHelper.CheckListValid<DiplomaEducation>(employee.DiplomaEducationList, tabDiplomaEducation, datDiplomaEducationList, e => validator.IsValid(e)))
+					if (!ValidationHelper.CheckListValid<DiplomaEducation>(employee.DiplomaEducationList, tabDiplomaEducation, datDiplomaEducationList, e => IsListItemValid(validator, e, employee.DiplomaEducationList, tabDiplomaEducation)))
 						return false;
 
-					if (!ValidationHelper.CheckListValid<CertificateEducation>(employee.CertificateEducationList, tabCertificateEducation, datCertificateEducationList, e => validator.IsValid(e)))
+					if (!ValidationHelper.CheckListValid<CertificateEducation>(employee.CertificateEducationList, tabCertificateEducation, datCertificateEducationList, e => IsListItemValid(validator, e, employee.CertificateEducationList, tabCertificateEducation)))
 						return false;
 
-					if (!ValidationHelper.CheckListValid<PostGraduateEducation>(employee.PostGraduateEducationList, tabPostGraduateEducation, datPostGraduateEducationList, e => validator.IsValid(e)))
+					if (!ValidationHelper.CheckListValid<PostGraduateEducation>(employee.PostGraduateEducationList, tabPostGraduateEducation, datPostGraduateEducationList, e => IsListItemValid(validator, e, employee.PostGraduateEducationList, tabPostGraduateEducation)))
 						return false;
 
-					if (!ValidationHelper.CheckListValid<Retrainment>(employee.RetrainmentList, tabRetrainment, datRetrainmentList, e => validator.IsValid(e)))
+					if (!ValidationHelper.CheckListValid<Retrainment>(employee.RetrainmentList, tabRetrainment, datRetrainmentList, e => IsListItemValid(validator, e, employee.RetrainmentList, tabRetrainment)))
 						return false;
 
-					if (!ValidationHelper.CheckListValid<SkillImprovement>(employee.SkillImprovementList, tabSkillImprovement, datSkillImprovementList, e => validator.IsValid(e)))
+					if (!ValidationHelper.CheckListValid<SkillImprovement>(employee.SkillImprovementList, tabSkillImprovement, datSkillImprovementList, e => IsListItemValid(validator, e, employee.SkillImprovementList, tabSkillImprovement)))
 						return false;
 
-					if (!ValidationHelper.CheckListValid<Qualification>(employee.QualificationList, tabQualification, datQualificationList, e => validator.IsValid(e)))
+					if (!ValidationHelper.CheckListValid<Qualification>(employee.QualificationList, tabQualification, datQualificationList, e => IsListItemValid(validator, e, employee.QualificationList, tabQualification)))
 						return false;
 
 					return true;

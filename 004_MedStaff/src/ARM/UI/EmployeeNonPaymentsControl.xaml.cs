@@ -24,15 +24,15 @@ namespace MedStaff.ARM.UI
 				var employee = Employee.__Model;
 
 				// Периоды отсутствия выплаты заработной платы
-				if (!ARMCore.UI.ValidationHelper.CheckListValid(employee.SkipPaymentList, tabSkipPayment, datSkipPaymentList, e => validator.IsValid(e)))
+				if (!ARMCore.UI.ValidationHelper.CheckListValid(employee.SkipPaymentList, tabSkipPayment, datSkipPaymentList, e => IsListItemValid(validator, e, employee.SkipPaymentList, tabSkipPayment)))
 					return false;
 
 				// Периоды отпусков
-				if (!ARMCore.UI.ValidationHelper.CheckListValid(employee.VocationList, tabVocation, datVocationList, e => validator.IsValid(e)))
+				if (!ARMCore.UI.ValidationHelper.CheckListValid(employee.VocationList, tabVocation, datVocationList, e => IsListItemValid(validator, e, employee.VocationList, tabVocation)))
 					return false;
 
 				// Фактически отработанное время
-				if (!ARMCore.UI.ValidationHelper.CheckListValid(employee.TimeFactList, tabTimeFact, datTimeFactList, e => validator.IsValid(e)))
+				if (!ARMCore.UI.ValidationHelper.CheckListValid(employee.TimeFactList, tabTimeFact, datTimeFactList, e => IsListItemValid(validator, e, employee.TimeFactList, tabTimeFact)))
 					return false;
 
 				return true;

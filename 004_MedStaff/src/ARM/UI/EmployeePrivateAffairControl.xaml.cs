@@ -63,7 +63,7 @@ namespace MedStaff.ARM.UI
 
 				// Only the general tab is passed, so records that fail the validator are shown on
 				// that tab.
-				if (!ValidationHelper.CheckListValid(item.CardRecordList, new[] { tabGeneral }, datCardRecordList, e => validator.IsValid(e)))
+				if (!ValidationHelper.CheckListValid(item.CardRecordList, new[] { tabGeneral }, datCardRecordList, e => IsListItemValid(validator, e, item.CardRecordList, tabGeneral)))
 					return false;
 
 				if (IsWageExcess(item, out record, out error))
