@@ -168,6 +168,14 @@ namespace ARMCore
     {
         private readonly IList<T> _source;
 
+        /// <summary>
+        /// Пустая коллекция без исходного списка (нужна DataContractSerializer).
+        /// </summary>
+        public NotifyingObservableCollection()
+            : this(null)
+        {
+        }
+
         public NotifyingObservableCollection(IEnumerable<T> items)
             : base(items ?? Enumerable.Empty<T>())
         {
