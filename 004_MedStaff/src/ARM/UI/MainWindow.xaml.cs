@@ -47,6 +47,8 @@ namespace MedStaff.ARM.UI
             cboPageSize.SelectedItem = cboPageSize.Items.Cast<PageSizeInfo>().FirstOrDefault(e => e.Value == uiSettings.EmployeePageSize);
 
             AutoUpdateManager.Instance.Bind(btnUpdate, busy);
+            // Согласившись на установку обновления, пользователь закрывает АРМ; при выходе запускается установщик
+            AutoUpdateManager.Instance.OnRestart += (s, e) => Close();
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
