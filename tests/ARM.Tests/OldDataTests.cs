@@ -61,7 +61,7 @@ namespace ARM.Tests
                 MarriageState = new Dic.Marriage { ID = 2, Name = "Замужем" },
                 Document = new WinForms.DocumentEntity
                 {
-                    Type = new Dic.DocumentType { ID = 21, Name = "Паспорт гражданина Российской Федерации" },
+                    Type = new Dic.DocumentType { ID = 14, Name = "Паспорт гражданина Российской Федерации" },
                     Serie = "45 03",
                     Number = "654321",
                     Issued = "ОВД Тверского района",
@@ -119,7 +119,7 @@ namespace ARM.Tests
             Assert.Equal(new DateTime(1975, 2, 10), e.General.Birthdate);
             Assert.Equal("500100732259", e.Document.INN);
             Assert.Equal("112-233-445 95", e.Document.SNILS);
-            Assert.Equal(21, e.Document.Type.ID);
+            Assert.Equal(14, e.Document.Type.ID);
             Assert.Equal(new DateTime(2003, 3, 1), e.Document.IssueDate);
             Assert.True(e.Extended.HasAuto);
             Assert.Equal("Замужем", e.Extended.MarriageState.Name);

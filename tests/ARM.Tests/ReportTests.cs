@@ -46,11 +46,11 @@ namespace ARM.Tests
             Assert.True(row.IsActual);
             Assert.Equal(new DateTime(2008, 2, 1).ToShortDateString(), row.DateBegin);
             Assert.Equal("Врач-терапевт, Врач-кардиолог", row.Post);
-            Assert.Equal("Первый МГМУ им. И.М. Сеченова \\ 2003 \\ АВС 0012345", row.VUZ);
+            Assert.Equal("Первый Московский государственный медицинский университет им. И.М. Сеченова \\ 2003 \\ АВС 0012345", row.VUZ);
             Assert.Equal("Лечебное дело", row.DiplomaEducation);
             Assert.Equal("Первая", row.Qualification);
             Assert.Equal("Кардиология \\ " + latest.ToShortDateString() + " \\ Б 0999", row.SertificateEducation);
-            Assert.Equal("Терапия \\ Первый МГМУ им. И.М. Сеченова \\ " + DateTime.Today.AddYears(-3).ToShortDateString(), row.SkillImprovement);
+            Assert.Equal("Терапия \\ Первый Московский государственный медицинский университет им. И.М. Сеченова \\ " + DateTime.Today.AddYears(-3).ToShortDateString(), row.SkillImprovement);
             Assert.Equal(Cards.Birth.ToShortDateString(), row.Birthdate);
 
             row = rows[0];

@@ -30,6 +30,17 @@ namespace ARM.Tests
             return result;
         }
 
+        /// <summary>
+        /// Ошибки проверки одной части карточки в виде "поле: сообщение" (без сотрудника: проверки по
+        /// дате рождения и по StaffData не идут)
+        /// </summary>
+        private static List<string> PartErrors(object part)
+        {
+            var result = (ValidationResult)typeof(Validator).GetMethod("Validate").MakeGenericMethod(part.GetType())
+                .Invoke(Validator.Instance, new[] { part, null, new object[0] });
+            return Leaves((ValidationClassError)result.AsValidationError()).Select(e => e.FieldName + ": " + e.Message).ToList();
+        }
+
         private static IEnumerable<ValidationFieldError> Leaves(ValidationClassError error)
         {
             foreach (ValidationError e in error.Errors)
@@ -98,7 +109,7 @@ namespace ARM.Tests
                 case "issued before birth": document.IssueDate = Cards.Birth.AddDays(-1); break;
                 case "no serie": document.Serie = " "; break;
                 case "no address": card.AddressList.Clear(); break;
-                case "temporary registration": address.Registration = new RegistrationType { ID = 2, Name = "Временная" }; break;
+                case "temporary registration": address.Registration = Cards.Entry<RegistrationType>(2); break;
                 case "registration ends before start": address.RegistrationDateEnd = address.RegistrationDate.Value.AddDays(-1); break;
                 case "diploma without serie": diploma.DiplomaSerie = null; break;
                 case "graduated at 13": diploma.YearGraduation = Cards.Birth.Year + 13; break;
@@ -126,15 +137,15 @@ namespace ARM.Tests
             switch (change)
             {
                 case "document without snils":
-                    card.Document.Type = new DocumentType { ID = 9, Name = "Иностранный паспорт" };
+                    card.Document.Type = Cards.Entry<DocumentType>(9);
                     card.Document.SNILS = null;
                     break;
                 case "diploma without number":
-                    card.DiplomaEducationList[0].Type = new EducationType { ID = 3, Name = "Среднее профессиональное" };
+                    card.DiplomaEducationList[0].Type = Cards.Entry<EducationType>(3);
                     card.DiplomaEducationList[0].DiplomaSerie = card.DiplomaEducationList[0].DiplomaNumber = null;
                     break;
                 case "category without speciality":
-                    card.QualificationList[0].Category = new QualificationCategory { ID = 999, Name = "Нет категории" };
+                    card.QualificationList[0].Category = Cards.Entry<QualificationCategory>(999);
                     card.QualificationList[0].Speciality = null;
                     break;
                 case "main posts one after another":
@@ -144,6 +155,59 @@ namespace ARM.Tests
             }
 
             Assert.DoesNotContain(Errors(card), e => !e.StartsWith("CardRecordList.") && e != NoRecords);
+        }
+
+        [Theory]
+        [InlineData("address", "Location", "Место проживания")]
+        [InlineData("document", "Type", "Тип документа")]
+        [InlineData("record", "TypeOutTerr", "Субъект РФ (тип окончания записи)")]
+        [InlineData("leave record", "TypeInGoIn", "Движение кадров внутри организации (Начало)")]
+        [InlineData("diploma", "Type", "Тип образования")]
+        [InlineData("post-graduate education", "Institution", "Базовая организация")]
+        [InlineData("certificate", "Speciality", "Специальность")]
+        [InlineData("qualification", "Category", "Категория")]
+        [InlineData("retrainment", "Institution", "Учебное заведение")]
+        [InlineData("skill improvement", "Speciality", "Специальность")]
+        [InlineData("skip payment", "Reason", "Причина")]
+        [InlineData("vocation", "AbsenceReason", "Тип")]
+        public void PartOfShippedEntriesIsValidUntilRequiredFieldIsEmptied(string part, string field, string caption)
+        {
+            Employee card = Cards.Valid();
+            DateTime begin = new DateTime(2019, 2, 4), end = new DateTime(2019, 2, 22);
+            object item;
+            switch (part)
+            {
+                case "address": item = card.AddressList[0]; break;
+                case "document": item = card.Document; break;
+                case "record": item = Cards.Record(false); break;
+                case "leave record": item = Cards.Record(true); break;
+                case "diploma": item = card.DiplomaEducationList[0]; break;
+                case "certificate": item = card.CertificateEducationList[0]; break;
+                case "qualification": item = card.QualificationList[0]; break;
+                case "skill improvement": item = card.SkillImprovementList[0]; break;
+                case "post-graduate education":
+                    item = new PostGraduateEducation
+                    {
+                        Type = Cards.Entry<PostGraduationEducationType>(2),
+                        Institution = Cards.Entry<EducationInstitution>(2),
+                        Speciality = Cards.Entry<CertificateSpeciality>(101),
+                        Degree = Cards.Entry<AcademicDegree>(1),
+                        DateBegin = new DateTime(2003, 9, 1),
+                        DateEnd = new DateTime(2005, 8, 31),
+                        DateDocum = new DateTime(2005, 8, 31),
+                        DiplomaNumber = "0177"
+                    };
+                    break;
+                case "retrainment":
+                    item = new Retrainment { Institution = Cards.Entry<EducationInstitution>(5000), Speciality = Cards.Entry<CertificateSpeciality>(102), YearPassing = 2012, Hours = 576 };
+                    break;
+                case "skip payment": item = new SkipPayment { Reason = Cards.Entry<SkipPaymentReason>(3), DateBegin = begin, DateEnd = end }; break;
+                default: item = new Vocation { AbsenceReason = Cards.Entry<AbsenceType>(3), DateBegin = begin, DateEnd = end }; break;
+            }
+
+            Assert.Empty(PartErrors(item));
+            item.GetType().GetProperty(field).SetValue(item, null);
+            Assert.Equal(new[] { field + ": Не заполнено обязательное поле '" + caption + "'" }, PartErrors(item));
         }
 
         [Theory]
@@ -178,7 +242,7 @@ namespace ARM.Tests
             card.SkillImprovementList[0].YearPassing = DateTime.Today.Year - yearsAgo;
             card.QualificationList[0].DateGet = date;
             if (kind == "higher category")
-                card.QualificationList[0].Category = new QualificationCategory { ID = QualificationCategory.Higher, Name = "Высшая" };
+                card.QualificationList[0].Category = Cards.Entry<QualificationCategory>(QualificationCategory.Higher);
             string message = null;
 
             bool result = kind == "certificate" ? card.IsCertificateEducationExpired(ref message)

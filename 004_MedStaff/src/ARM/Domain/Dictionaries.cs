@@ -61,14 +61,15 @@ namespace MedStaff.ARM.Domain
     public class DocumentType : DictionaryItem
     {
         /// <summary>
-        /// Паспорт гражданина Российской Федерации
+        /// Паспорт гражданина Российской Федерации (в тех же кодах 9 - паспорт иностранного гражданина,
+        /// для которого СНИЛС не обязателен)
         /// </summary>
-        public const long Passport = 21;
+        public const long Passport = 14;
 
         /// <summary>
         /// Временное удостоверение личности гражданина Российской Федерации
         /// </summary>
-        public const long TemporaryCertificate = 14;
+        public const long TemporaryCertificate = 13;
     }
 
     [DataContract(Namespace = Core.XMLNS)]
