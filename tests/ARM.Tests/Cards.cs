@@ -86,7 +86,7 @@ namespace ARM.Tests
                 PostGraduateEducationList = new List<PostGraduateEducation>(),
                 QualificationList = new List<Qualification>
                 {
-                    new Qualification { Category = Entry<QualificationCategory>(2), Speciality = speciality, DateGet = DateTime.Today.AddYears(-1) }
+                    new Qualification { Category = Entry<QualificationCategory>(1), Speciality = speciality, DateGet = DateTime.Today.AddYears(-1) }
                 },
                 RetrainmentList = new List<Retrainment>(),
                 SkillImprovementList = new List<SkillImprovement>

@@ -102,7 +102,7 @@ namespace ARM.Tests
                 },
                 EmployeeQualification = new List<WinForms.Qualification>
                 {
-                    new WinForms.Qualification { Category = new Dic.QualificationCategory { ID = 1, Name = "Высшая" }, Year = 2015 }
+                    new WinForms.Qualification { Category = new Dic.QualificationCategory { ID = 3, Name = "Высшая" }, Year = 2015 }
                 },
                 EmployeeSpecialities = new List<WinForms.DiplomaEducation>
                 {

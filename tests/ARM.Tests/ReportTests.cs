@@ -31,7 +31,7 @@ namespace ARM.Tests
                 Record("Врач-терапевт", new DateTime(2016, 3, 1), null)
             });
             DateTime latest = DateTime.Today.AddMonths(-1);
-            working.QualificationList.Insert(0, new Qualification { Category = new QualificationCategory { ID = 3, Name = "Вторая" }, DateGet = new DateTime(2015, 5, 5) });
+            working.QualificationList.Insert(0, new Qualification { Category = new QualificationCategory { ID = 2, Name = "Вторая" }, DateGet = new DateTime(2015, 5, 5) });
             working.CertificateEducationList.Add(new CertificateEducation { Speciality = new CertificateSpeciality { ID = 8, Name = "Кардиология" }, CertificateSerie = "Б", CertificateNumber = "0999", IssueDate = latest });
             Employee left = Cards.Valid();
             left.General.Surname = "Абрамова";

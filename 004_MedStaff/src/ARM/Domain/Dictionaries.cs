@@ -141,7 +141,7 @@ namespace MedStaff.ARM.Domain
         /// <summary>
         /// Высшая категория
         /// </summary>
-        public const long Higher = 1;
+        public const long Higher = 3;
     }
 
     [DataContract(Namespace = Core.XMLNS)]
