@@ -414,9 +414,8 @@ namespace MedStaff.Domain
                     CardRecord rec = EmployeeRecords[0];
                     foreach (CardRecord r in EmployeeRecords)
                     {
-                        // Unlike in Post, RecordPositionType is not checked for null here, so
-                        // every record must have one.
-                        if (!r.DateEndHasValue && r.RecordPositionType.ID == 1 && (r.DateBeginValue > rec.DateBeginValue))
+                        // As in Post, records with no RecordPositionType are skipped.
+                        if (!r.DateEndHasValue && r.RecordPositionType != null && r.RecordPositionType.ID == 1 && (r.DateBeginValue > rec.DateBeginValue))
                             rec = r;
                     }
                     if (rec.RecordSubdivision != null && !rec.DateEndHasValue)
@@ -436,7 +435,7 @@ namespace MedStaff.Domain
                     CardRecord rec = EmployeeRecords[0];
                     foreach (CardRecord r in EmployeeRecords)
                     {
-                        if (!r.DateEndHasValue && r.RecordPositionType.ID == 1 && (r.DateBeginValue > rec.DateBeginValue))
+                        if (!r.DateEndHasValue && r.RecordPositionType != null && r.RecordPositionType.ID == 1 && (r.DateBeginValue > rec.DateBeginValue))
                             rec = r;
                     }
                     if (rec.RecordSubdivision != null && !rec.DateEndHasValue)
@@ -454,9 +453,7 @@ namespace MedStaff.Domain
             get
             {
                 string FSertif = string.Empty;
-                // This throws when the list is null. Only the display properties further below
-                // check for null.
-                if (EmployeeSertificateEducation.Count > 0)
+                if (EmployeeSertificateEducation != null && EmployeeSertificateEducation.Count > 0)
                 {
                     SertificateEducation rec = EmployeeSertificateEducation[0];
                     foreach (SertificateEducation r in EmployeeSertificateEducation)
@@ -878,6 +875,8 @@ namespace MedStaff.Domain
         public bool SubEqulas(object o1, object o2)
         {
             bool flag = true;
+            if (o1 == null || o2 == null)
+                return o1 == o2;
             var p = o1.GetType().GetProperties();
             foreach (var prop in p)
             {
@@ -1029,8 +1028,9 @@ namespace MedStaff.Domain
                             dt = impr.IssueDateValue;
                     }
                     // The latest certificate date also counts as a qualification update. This loop
-                    // runs only when there is at least one skill improvement, and it requires
-                    // EmployeeSertificateEducation to be non-null.
+                    // runs only when there is at least one skill improvement, and it skips a
+                    // null EmployeeSertificateEducation.
+                    if (this.EmployeeSertificateEducation != null)
                     foreach (SertificateEducation cert in this.EmployeeSertificateEducation)
                     {
                         if (cert.IssueDateValue > dt)
@@ -1173,6 +1173,7 @@ namespace MedStaff.Domain
                         if (impr.IssueDateValue > dt)
                             dt = impr.IssueDateValue;
                     }
+                    if (this.EmployeeSertificateEducation != null)
                     foreach (SertificateEducation cert in this.EmployeeSertificateEducation)
                     {
                         if (cert.IssueDateValue > dt)
@@ -1264,7 +1265,7 @@ namespace MedStaff.Domain
                             // A card is not compared with itself. Matching by ID lets a saved card
                             // be validated again while it is still in employeeList.
                             if (emp.ID != ID)
-                                if (emp.Document.Serie == Document.Serie && emp.Document.Number == Document.Number)
+                                if (emp.Document != null && emp.Document.Serie == Document.Serie && emp.Document.Number == Document.Number)
                                 {
                                     flag = false;
                                     e.Write(Error.СотрудникСТакимСНИЛСУжеСуществует, false);
