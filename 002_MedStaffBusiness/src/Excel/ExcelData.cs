@@ -219,6 +219,7 @@ namespace MedStaffBusiness.Excel
                     try
                     {
                         _x = 0;
+                        _yy = _y + 1;
                         foreach (PropertyInfo propInfo in pz)
                         {
                             MedStaff.Domain.Utils.BarCode _b =
@@ -564,9 +565,8 @@ namespace MedStaffBusiness.Excel
                     _x_new = _x_new + MergeX(_listType);
                 }
 
-                // A null list passes the check above but throws here, which fails the whole
-                // record.
-                foreach (object _listItem in _il)
+                // A null list is iterated as empty, so only its columns are reserved.
+                foreach (object _listItem in _il ?? new object[0])
                 {
                     // Each list item restarts at the block's first column on its own row.
                     _x_new = _x;
@@ -648,20 +648,18 @@ namespace MedStaffBusiness.Excel
                         // children are written.
                         int xMergeCount = _x_ + MergeX(_propInfo.PropertyType);
                         sheet.get_Cells().Region(_x_, _y_, xMergeCount - 1, _y_).Merge();
+                        // The child captions start at the caption's column on the next row. Later
+                        // siblings stay on the caption's row.
+                        BuildHeader(_x_, _y_ + 1, _propInfo.PropertyType, sheet);
                         _x_ = xMergeCount;
-                        _y_++;
-                        // The child captions start at the column after the merge and on the next
-                        // row. That next row is also kept for any later siblings.
-                        BuildHeader(_x_, _y_, _propInfo.PropertyType, sheet);
                     }
                     else
                     {
                         sheet.get_Cells().Cell(_x_, _y_).Value2 = _role_e.Name;
                         int xMergeCount = _x_ + MergeX(_propInfo.PropertyType.GetGenericArguments()[0]);
                         sheet.get_Cells().Region(_x_, _y_, xMergeCount - 1, _y_).Merge();
+                        BuildHeader(_x_, _y_ + 1, _propInfo.PropertyType.GetGenericArguments()[0], sheet);
                         _x_ = xMergeCount;
-                        _y_++;
-                        BuildHeader(_x_, _y_, _propInfo.PropertyType.GetGenericArguments()[0], sheet);
                     }
                 }
             }
