@@ -17,7 +17,7 @@ namespace MedStaffBusiness.Excel
 
         public void Save()
         {
-            workbook.GetType().InvokeMember("SaveAs", BindingFlags.InvokeMethod, null, workbook, null);
+            workbook.GetType().InvokeMember("Save", BindingFlags.InvokeMethod, null, workbook, null);
         }
 
         public void SaveAs(string fileName)
