@@ -189,6 +189,7 @@ namespace MedStaff.ARM
                 tt.Inlines.Add(new Run("Нажмите на кнопку, чтобы скрыть информацию об ошибке") { FontStyle = FontStyles.Italic });
                 this._button.ToolTip = new ToolTip() { Content = tt };
                 this._buttonTextBlock.Text = "Ошибка!";
+                if (this._busy != null) this._busy.IsBusy = false;
             }), null);
         }
                         
