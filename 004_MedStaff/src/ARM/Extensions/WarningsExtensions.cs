@@ -110,14 +110,14 @@ namespace MedStaff.ARM.Extensions
             {
                 var max = DateTime.Today;
                 var min = max.AddYears(-5);
-                // Entries in the Higher category are skipped by both checks. A list with only
-                // Higher or future entries is not expired.
+                // Entries in the Higher category are skipped by the first check; a current entry of
+                // any category counts in the second. A list with only Higher or future entries is not
+                // expired.
                 if (value.QualificationList.All(x => x.DateGet > max || x.Category == QualificationCategory.Higher))
                 {
                     return false;
                 }
-                else if (value.QualificationList.Any(x => x.DateGet >= min && x.DateGet <= max
-                    && x.Category != QualificationCategory.Higher))
+                else if (value.QualificationList.Any(x => x.DateGet >= min && x.DateGet <= max))
                 {
                     return false;
                 }
