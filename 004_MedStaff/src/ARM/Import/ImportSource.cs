@@ -122,11 +122,16 @@ namespace MedStaff.ARM.Import
                 return -1;
             }
 
-            // Any archive passed as other sorts ahead of this one, whatever the names. This also
-            // holds when both are archives.
+            // Any archive passed as other sorts ahead of this one, whatever the names. Two
+            // archives compare as equal.
             if (other.IsArchive)
             {
-                return 1;
+                return IsArchive ? 0 : 1;
+            }
+
+            if (IsArchive)
+            {
+                return -1;
             }
 
             // Arguments are reversed (other before this), so names sort descending and ignore
