@@ -567,7 +567,7 @@ namespace MedStaff.ARM.Old
     }
 
     [Serializable()]
-    public class TimeFact
+    public class TimeFact : ISerializable
     {
         public DateTime? DateBegin { get; set; }
         public DateTime? DateEnd { get; set; }
