@@ -153,7 +153,7 @@ namespace MedStaff.ARM.Valid
     /// <summary>
     /// Конструктор
     /// </summary>
-    public ValidationClassError(object target, string message, IEnumerable<ValidationError> errors) : base(target, message)
+    public ValidationClassError(object target, string message, IEnumerable<ValidationError> errors) : base(target, message, null)
     {
       Errors = new List<ValidationError>(errors);
     }
