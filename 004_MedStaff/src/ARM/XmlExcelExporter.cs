@@ -38,7 +38,7 @@ namespace MedStaff.ARM
 
         /// <summary>
         /// When true, each record's single-valued cells are merged down over all of that record's
-        /// rows, and each list section is placed by explicit column index.
+        /// rows. Each list section is always placed by explicit column index.
         /// </summary>
         private bool _mergeCells = true;
 
@@ -666,11 +666,10 @@ namespace MedStaff.ARM
                 // the block leave the lower rows empty in their columns.
                 for (int i = 0; i < addressCount; i++) {
                     row = rows[i];
-                    // With merging on, Index pins the section to column 25. This is needed because
-                    // columns 1 to 24 of lower rows are covered by merges, and because an empty
-                    // earlier section writes nothing in front of it. With merging off, Index is
-                    // left at 0.
-                    row.Cells.Add(new XmlExcelCell(typeof(string), entry.AddressList[i].Apartment) { Index = _mergeCells ? 25 : 0 });
+                    // Index pins the section to column 25. This is needed because columns 1 to 24
+                    // of lower rows are covered by merges or left empty, and because an empty
+                    // earlier section writes nothing in front of it.
+                    row.Cells.Add(new XmlExcelCell(typeof(string), entry.AddressList[i].Apartment) { Index = 25 });
                     row.Cells.Add(new XmlExcelCell(typeof(string), entry.AddressList[i].Building));
                     row.Cells.Add(new XmlExcelCell(typeof(string), entry.AddressList[i].House));
                     row.Cells.Add(new XmlExcelCell(typeof(string), entry.AddressList[i].Housing));
@@ -695,9 +694,9 @@ namespace MedStaff.ARM
 
                     // Pinned to column 35, matching the award header.
                     if (entry.AwardList[i].AwardNomination != null)
-                        row.Cells.Add(new XmlExcelCell(typeof(string), entry.AwardList[i].AwardNomination.Name) { Index = _mergeCells ? 35 : 0 });
+                        row.Cells.Add(new XmlExcelCell(typeof(string), entry.AwardList[i].AwardNomination.Name) { Index = 35 });
                     else
-                        row.Cells.Add(new XmlExcelCell() { Index = _mergeCells ? 35 : 0 });
+                        row.Cells.Add(new XmlExcelCell() { Index = 35 });
 
                     row.Cells.Add(new XmlExcelCell(typeof(DateTime), FormatDate(entry.AwardList[i].Issued), "sd2") { StyleID = ii == 0 ? "sd2_1" : "sd2_2" });
                     row.Cells.Add(new XmlExcelCell(typeof(string), entry.AwardList[i].Name));
@@ -711,9 +710,9 @@ namespace MedStaff.ARM
                     // Pinned to column 39, the start of the personnel-file range. The 32 cells
                     // written per record must stay in header order to end at column 70.
                     if (entry.CardRecordList[i].PostType != null)
-                        row.Cells.Add(new XmlExcelCell(typeof(string), entry.CardRecordList[i].PostType.Name) { Index = _mergeCells ? 39 : 0 });
+                        row.Cells.Add(new XmlExcelCell(typeof(string), entry.CardRecordList[i].PostType.Name) { Index = 39 });
                     else
-                        row.Cells.Add(new XmlExcelCell() { Index = _mergeCells ? 39 : 0 });
+                        row.Cells.Add(new XmlExcelCell() { Index = 39 });
 
                     if (entry.CardRecordList[i].Post != null)
                         row.Cells.Add(new XmlExcelCell(typeof(string), entry.CardRecordList[i].Post.Name));
@@ -845,9 +844,9 @@ namespace MedStaff.ARM
 
                     // Pinned to column 71, matching the certificate header.
                     if (entry.CertificateEducationList[i].Institution != null)
-                        row.Cells.Add(new XmlExcelCell(typeof(string), entry.CertificateEducationList[i].Institution.Name) { Index = _mergeCells ? 71 : 0 });
+                        row.Cells.Add(new XmlExcelCell(typeof(string), entry.CertificateEducationList[i].Institution.Name) { Index = 71 });
                     else
-                        row.Cells.Add(new XmlExcelCell() { Index = _mergeCells ? 71 : 0 });
+                        row.Cells.Add(new XmlExcelCell() { Index = 71 });
                     row.Cells.Add(new XmlExcelCell(typeof(DateTime), FormatDate(entry.CertificateEducationList[i].IssueDate), "sd2") { StyleID = ii == 0 ? "sd2_1" : "sd2_2" });
                     row.Cells.Add(new XmlExcelCell(typeof(string), entry.CertificateEducationList[i].CertificateNumber));
                     row.Cells.Add(new XmlExcelCell(typeof(string), entry.CertificateEducationList[i].CertificateSerie));
@@ -862,7 +861,7 @@ namespace MedStaff.ARM
                     row = rows[i];
 
                     // Pinned to column 76, matching the diploma header.
-                    row.Cells.Add(new XmlExcelCell(typeof(string), entry.DiplomaEducationList[i].Aim ? "Да" : "Нет") { Index = _mergeCells ? 76 : 0 });
+                    row.Cells.Add(new XmlExcelCell(typeof(string), entry.DiplomaEducationList[i].Aim ? "Да" : "Нет") { Index = 76 });
                     if (entry.DiplomaEducationList[i].Type != null)
                         row.Cells.Add(new XmlExcelCell(typeof(string), entry.DiplomaEducationList[i].Type.Name));
                     else
@@ -890,9 +889,9 @@ namespace MedStaff.ARM
 
                     // Pinned to column 84, matching the post-graduate header.
                     if (entry.PostGraduateEducationList[i].Type != null)
-                        row.Cells.Add(new XmlExcelCell(typeof(string), entry.PostGraduateEducationList[i].Type.Name) { Index = _mergeCells ? 84 : 0 });
+                        row.Cells.Add(new XmlExcelCell(typeof(string), entry.PostGraduateEducationList[i].Type.Name) { Index = 84 });
                     else
-                        row.Cells.Add(new XmlExcelCell() { Index = _mergeCells ? 84 : 0 });
+                        row.Cells.Add(new XmlExcelCell() { Index = 84 });
 
                     row.Cells.Add(new XmlExcelCell(typeof(string), entry.PostGraduateEducationList[i].Aim ? "Да" : "Нет"));
 
@@ -930,9 +929,9 @@ namespace MedStaff.ARM
 
                     // Pinned to column 95, matching the qualification header.
                     if (entry.QualificationList[i].Category != null)
-                        row.Cells.Add(new XmlExcelCell(typeof(string), entry.QualificationList[i].Category.Name) { Index = _mergeCells ? 95 : 0 });
+                        row.Cells.Add(new XmlExcelCell(typeof(string), entry.QualificationList[i].Category.Name) { Index = 95 });
                     else
-                        row.Cells.Add(new XmlExcelCell() { Index = _mergeCells ? 95 : 0 });
+                        row.Cells.Add(new XmlExcelCell() { Index = 95 });
 
                     if (entry.QualificationList[i].Speciality != null)
                         row.Cells.Add(new XmlExcelCell(typeof(string), entry.QualificationList[i].Speciality.Name));
@@ -947,7 +946,7 @@ namespace MedStaff.ARM
                     row = rows[i];
 
                     // Pinned to column 98, matching the retraining header.
-                    row.Cells.Add(new XmlExcelCell(typeof(string), entry.RetrainmentList[i].DiplomaNumber) { Index = _mergeCells ? 98 : 0 });
+                    row.Cells.Add(new XmlExcelCell(typeof(string), entry.RetrainmentList[i].DiplomaNumber) { Index = 98 });
                     row.Cells.Add(new XmlExcelCell(typeof(string), entry.RetrainmentList[i].DiplomaSerie));
 
                     if (entry.RetrainmentList[i].Institution != null)
@@ -968,7 +967,7 @@ namespace MedStaff.ARM
                 for (int i = 0; i < skillImprovementCount; i++) {
                     row = rows[i];
                     // Pinned to column 104, matching the skill-improvement header.
-                    row.Cells.Add(new XmlExcelCell(typeof(string), entry.SkillImprovementList[i].Cycle) { Index = _mergeCells ? 104 : 0 });
+                    row.Cells.Add(new XmlExcelCell(typeof(string), entry.SkillImprovementList[i].Cycle) { Index = 104 });
                     row.Cells.Add(new XmlExcelCell(typeof(string), entry.SkillImprovementList[i].DiplomaNumber));
                     row.Cells.Add(new XmlExcelCell(typeof(string), entry.SkillImprovementList[i].DiplomaSerie));
                     row.Cells.Add(new XmlExcelCell(typeof(int), entry.SkillImprovementList[i].Hours.ToString()));
@@ -992,7 +991,7 @@ namespace MedStaff.ARM
                 for (int i = 0; i < skipPaymentCount; i++) {
                     row = rows[i];
                     // Pinned to column 112, matching the unpaid-period header.
-                    row.Cells.Add(new XmlExcelCell(typeof(DateTime), FormatDate(entry.SkipPaymentList[i].DateBegin), "sd2") { StyleID = ii == 0 ? "sd2_1" : "sd2_2", Index = _mergeCells ? 112 : 0 });
+                    row.Cells.Add(new XmlExcelCell(typeof(DateTime), FormatDate(entry.SkipPaymentList[i].DateBegin), "sd2") { StyleID = ii == 0 ? "sd2_1" : "sd2_2", Index = 112 });
                     row.Cells.Add(new XmlExcelCell(typeof(DateTime), FormatDate( entry.SkipPaymentList[i].DateEnd), "sd2") { StyleID = ii == 0 ? "sd2_1" : "sd2_2" });
 
                     if (entry.SkipPaymentList[i].Reason != null)
@@ -1005,7 +1004,7 @@ namespace MedStaff.ARM
                 for (int i = 0; i < timefactCount; i++) {
                     row = rows[i];
                     // Pinned to column 115, matching the worked-time header.
-                    row.Cells.Add(new XmlExcelCell(typeof(DateTime), FormatDate(entry.TimeFactList[i].DateBegin), "sd2") { StyleID = ii == 0 ? "sd2_1" : "sd2_2", Index = _mergeCells ? 115 : 0 });
+                    row.Cells.Add(new XmlExcelCell(typeof(DateTime), FormatDate(entry.TimeFactList[i].DateBegin), "sd2") { StyleID = ii == 0 ? "sd2_1" : "sd2_2", Index = 115 });
                     row.Cells.Add(new XmlExcelCell(typeof(DateTime), FormatDate(entry.TimeFactList[i].DateEnd), "sd2") { StyleID = ii == 0 ? "sd2_1" : "sd2_2" });
                     // Hours may be fractional. The invariant culture gives a dot separator, so 7.5
                     // is written as "7.5".
@@ -1018,9 +1017,9 @@ namespace MedStaff.ARM
 
                     // Pinned to column 118, matching the leave header.
                     if (entry.VocationList[i].AbsenceReason != null)
-                        row.Cells.Add(new XmlExcelCell(typeof(string), entry.VocationList[i].AbsenceReason.Name) { Index = _mergeCells ? 118 : 0 });
+                        row.Cells.Add(new XmlExcelCell(typeof(string), entry.VocationList[i].AbsenceReason.Name) { Index = 118 });
                     else
-                        row.Cells.Add(new XmlExcelCell() { Index = _mergeCells ? 118 : 0 });
+                        row.Cells.Add(new XmlExcelCell() { Index = 118 });
 
                     row.Cells.Add(new XmlExcelCell(typeof(DateTime), FormatDate(entry.VocationList[i].DateBegin), "sd2") { StyleID = ii == 0 ? "sd2_1" : "sd2_2" });
                     row.Cells.Add(new XmlExcelCell(typeof(DateTime), FormatDate(entry.VocationList[i].DateEnd), "sd2") { StyleID = ii == 0 ? "sd2_1" : "sd2_2" });
