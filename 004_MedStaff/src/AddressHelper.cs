@@ -163,11 +163,10 @@ namespace MedStaff
                 TextBox txt = (TextBox)sender;
                 string str = txt.Text;
 
-                Int32.TryParse(str, out number);
-                Double.TryParse(str, out fnumber);
-                // Clears text that parses as neither an integer nor a double, and also a valid
-                // zero such as "0" or "0,0", since failed parses also leave 0.
-                if (number == 0 && fnumber == 0)
+                bool isInteger = Int32.TryParse(str, out number);
+                bool isDouble = Double.TryParse(str, out fnumber);
+                // Clears text that parses as neither an integer nor a double.
+                if (!isInteger && !isDouble)
                 {
                     txt.Text = string.Empty;
                     // Expects a "Text" binding to exist; writing pushes the cleared value back to
