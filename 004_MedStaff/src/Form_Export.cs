@@ -144,7 +144,7 @@ namespace MedStaff
         {
             // dateTimePicker1 reports Enabled only when the custom period is chosen and panel1 is
             // on, so this check applies only to a user-entered range. Equal dates pass.
-            if ((dateTimePicker1.Enabled) && (dateTimePicker1.Value > dateTimePicker2.Value))
+            if ((dateTimePicker1.Enabled) && (dateTimePicker1.Value.Date > dateTimePicker2.Value.Date))
             {
                 MessageBox.Show("Неверно указан период", "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -158,6 +158,7 @@ namespace MedStaff
             {
                 saveFileDialog1.FilterIndex = 2;
             }
+            if (Worker.IsBusy) return;
             if (saveFileDialog1.ShowDialog() != DialogResult.OK) return;
             // Only the folder is remembered for the next export. The exporters get the full file
             // name.
@@ -229,10 +230,10 @@ namespace MedStaff
                 List<Employee> listOfData = new List<Employee>();
                 foreach (Employee data in FullList)
                 {
-                    // Both bounds are inclusive and compared with time of day. A picker's Value
-                    // keeps its clock time, so if dateTimePicker2 reads 10 Mar 14:30, a record
-                    // changed on 10 Mar at 16:00 is left out.
-                    if ((data.ChangeTime >= dateTimePicker1.Value) && (data.ChangeTime <= dateTimePicker2.Value))
+                    // Both bounds are inclusive whole days. A picker's Value keeps its clock
+                    // time, so only its date is used: if dateTimePicker2 reads 10 Mar 14:30, a
+                    // record changed on 10 Mar at 16:00 is still included.
+                    if ((data.ChangeTime >= dateTimePicker1.Value.Date) && (data.ChangeTime < dateTimePicker2.Value.Date.AddDays(1)))
                     {
                         listOfData.Add(data);
                     }
