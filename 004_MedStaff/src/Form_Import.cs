@@ -611,6 +611,7 @@ namespace MedStaff
                     }
                     else
                     {
+                        employeeCopy.ID = id;
                         Replace(SystemVariables.MainForm.EmployeeList, employeeCopy);
                     }
                 }
@@ -649,6 +650,7 @@ namespace MedStaff
                             }
                             else
                             {
+                                employeeCopy.ID = id;
                                 Replace(SystemVariables.MainForm.EmployeeList, employeeCopy);
                             }
                         }
@@ -681,6 +683,7 @@ namespace MedStaff
                             }
                             else
                             {
+                                employeeCopy.ID = id;
                                 Replace(SystemVariables.MainForm.EmployeeList, employeeCopy);
                             }
                         }
@@ -935,6 +938,10 @@ namespace MedStaff
         /// </summary>
         private void OpenSelectedEmployee()
         {
+            if (tree_outer.SelectedNode == null)
+            {
+                return;
+            }
             var em = (MedStaff.Domain.Employee)tree_outer.SelectedNode.Tag;
             var frm = new Form_Employee(em);
             frm.SubjectRf = SubjectRf;
