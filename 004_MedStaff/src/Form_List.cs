@@ -107,9 +107,9 @@ namespace MedStaff
         {
             if (grid1.SelectedRows.Count==0) return;
 
-            // DataSource must be a List<T>. Before any search this holds only if the caller passed
-            // a List<T>. The row index is used as the list index.
-            List<T> sourse = (List<T>)grid1.DataSource;
+            // DataSource must be an IList<T>. Before any search it is the list the caller passed.
+            // The row index is used as the list index.
+            IList<T> sourse = (IList<T>)grid1.DataSource;
             m_SelectedItem = sourse[grid1.SelectedRows[0].Index];
             // Setting DialogResult closes the modal dialog.
             DialogResult = DialogResult.OK;
@@ -121,7 +121,7 @@ namespace MedStaff
             {
                 if (grid1.SelectedRows.Count == 0) return;
 
-                List<T> sourse = (List<T>)grid1.DataSource;
+                IList<T> sourse = (IList<T>)grid1.DataSource;
                 m_SelectedItem = sourse[grid1.SelectedRows[0].Index];
                 DialogResult = DialogResult.OK;
             }
@@ -150,7 +150,7 @@ namespace MedStaff
 
         private void Select(DataGridViewCellEventArgs e)
         {
-            List<T> sourse = (List<T>)grid1.DataSource;
+            IList<T> sourse = (IList<T>)grid1.DataSource;
             m_SelectedItem = sourse[e.RowIndex];
             DialogResult = DialogResult.OK;
         }
