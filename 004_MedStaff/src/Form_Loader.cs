@@ -142,7 +142,7 @@ namespace MedStaff
                 MessageBox.Show(e.Error.Message);
             }
 
-            bool result = (bool)e.Result;
+            bool result = e.Error == null && (bool)e.Result;
 
             if (result)
             {
@@ -189,7 +189,7 @@ namespace MedStaff
             {
                 MessageBox.Show(e.Error.Message);
             }
-            bool result = (bool)e.Result;
+            bool result = e.Error == null && (bool)e.Result;
             if (result)
             {
                 Logging.SystemLoggin.Write("Kladr extract successfully .. ok");
