@@ -270,6 +270,7 @@ namespace MedStaff
         public Form_Tree(string name, List<T> MyList, bool collapseall)
         {
             InitializeComponent();
+            m_ParentTypeTree = true;
             this.Shown += new EventHandler(Form_Tree_Shown);
             Text = name;
             m_MyList = MyList;
@@ -321,6 +322,12 @@ namespace MedStaff
         private object GetValue<T0>(T0 item, string propertyName)
         {
             return item.GetType().GetProperty(propertyName).GetValue(item, null);
+        }
+
+        private object ChildKey(T item)
+        {
+            object id = GetValue(item, "ID");
+            return m_ParentTypeTree ? (object)Convert.ToInt64(id) : id;
         }
 
         public void LoadTree(object element, TreeNode node, List<T> list)
@@ -445,16 +452,16 @@ namespace MedStaff
                 }
                 foreach (T item in m_MyList)
                 {
-                    object parent = item.GetType().GetProperty("Parent").GetValue(item, null);
-                    if (notNull(parent))
+                    object parent = item.GetType().GetProperty(m_ParentTypeTree ? "ParentType" : "Parent").GetValue(item, null);
+                    if (notNull(parent) != m_ParentTypeTree)
                     {
                         TreeNode treeNode = treeView1.Nodes.Add(item.GetType().GetProperty("Name").GetValue(item, null).ToString());
                         treeNode.Name = item.GetType().GetProperty("ID").GetValue(item, null).ToString();
                         treeNode.Tag = item;
                         List<T> lst = new List<T>();
-                        if (table.ContainsKey(item.GetType().GetProperty("ID").GetValue(item, null)))
+                        if (table.ContainsKey(ChildKey(item)))
                         {
-                            lst = table[item.GetType().GetProperty("ID").GetValue(item, null)];
+                            lst = table[ChildKey(item)];
                         }
                         LoadTree(item, treeNode, lst);
                     }
@@ -485,17 +492,17 @@ namespace MedStaff
                 }
                 foreach (T item in m_MyList)
                 {
-                    object parent = item.GetType().GetProperty("Parent").GetValue(item, null);
-                    if (notNull(parent))
+                    object parent = item.GetType().GetProperty(m_ParentTypeTree ? "ParentType" : "Parent").GetValue(item, null);
+                    if (notNull(parent) != m_ParentTypeTree)
                     {
                         TreeNode treeNode = treeView1.Nodes.Add(item.GetType().GetProperty("Name").GetValue(item, null).ToString());
                         treeNode.Name = item.GetType().GetProperty("ID").GetValue(item, null).ToString();
                         treeNode.Tag = item;
 
                         List<T> lst = new List<T>();
-                        if (table.ContainsKey(item.GetType().GetProperty("ID").GetValue(item, null)))
+                        if (table.ContainsKey(ChildKey(item)))
                         {
-                            lst = table[item.GetType().GetProperty("ID").GetValue(item, null)];
+                            lst = table[ChildKey(item)];
                         }
                         LoadTree(item, treeNode, lst);
                     }
@@ -545,5 +552,6 @@ namespace MedStaff
         private System.Windows.Forms.TreeView treeView1;
         private System.Windows.Forms.Button btn_Slect;
         private System.Windows.Forms.Panel panel7;
+        private bool m_ParentTypeTree;
     }
 }
