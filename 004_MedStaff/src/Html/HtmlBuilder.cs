@@ -75,7 +75,7 @@ namespace MedStaff.Html
                             if (line.IndexOf("<!--FIO-->") != -1)
                                 line = line.Replace("<!--FIO-->", emp.FIO);
                             if (line.IndexOf("<!--Birthdate-->") != -1)
-                                line = line.Replace("<!--Birthdate-->", emp.Birthdate.Value.ToLongDateString());
+                                line = line.Replace("<!--Birthdate-->", emp.Birthdate.HasValue ? emp.Birthdate.Value.ToLongDateString() : "-");
                             if (line.IndexOf("<!--SNILS-->") != -1)
                                 line = line.Replace("<!--SNILS-->", emp.SNILS);
                             if (line.IndexOf("<!--Organisation-->") != -1)
