@@ -109,7 +109,7 @@ namespace MedStaffBusiness
 
                         temp = _kladrData.GetTerritory(topLevel);
 
-                        if (temp.Count > 0)
+                        if (temp != null && temp.Count > 0)
                         {
                             foreach (Kladr kladr in temp)
                             {

@@ -58,6 +58,10 @@ namespace MedStaff
       public Kladr GetKladr(long Id,string name)
       {
           _kladrList = _kladrdata.GetTerritory(Id);
+          if (_kladrList == null)
+          {
+              return null;
+          }
           foreach( Kladr cl in _kladrList)
           {
               // The match ignores case through ToLower on both sides. The first match in list
