@@ -1676,6 +1676,9 @@ namespace MedStaff
 
 			toolStripStatusLabel1.Text =  @"Всего записей: " + list.Count;
 
+			if(p_now > 1 && (p_now - 1) * p_by >= list.Count)
+				p_now = 1;
+
 			toolStripStatusLabel9.Text = string.Format(@"Страница {0} из {1}", p_now, p_total);
 
 			int from = (int)((p_now - 1) * p_by);
