@@ -41,6 +41,10 @@ namespace MedStaff.Foundation.Tests
             var errors = new ErrorList();
             Assert.True(card.ValidateEmployee(errors, new List<Employee> { card }), string.Join(", ", errors.ErrorsList()));
 
+            Employee noDocument = Cards.Valid();
+            noDocument.Document = null;
+            Assert.True(card.ValidateEmployee(errors, new List<Employee> { card, noDocument }));
+
             Employee other = Cards.Valid();
             other.Document.Type = card.Document.Type;
             Assert.False(card.ValidateEmployee(errors, new List<Employee> { card, other }));
@@ -65,6 +69,10 @@ namespace MedStaff.Foundation.Tests
             card.EmployeeSertificateEducation = new List<SertificateEducation>();
             card.EmployeeSkillImprovement = new List<SkillImprovement> { new SkillImprovement { IssueDate = DateTime.Now.AddYears(-1) } };
             Assert.DoesNotContain("Не заполнен раздел образование", card.TextHint);
+
+            card.EmployeeSertificateEducation = null;
+            Assert.NotNull(card.ImageHint);
+            Assert.DoesNotContain("Не заполнен раздел образование", card.TextHint);
         }
 
         [Fact]
@@ -74,6 +82,9 @@ namespace MedStaff.Foundation.Tests
             card.EmployeeRecords = new List<CardRecord> { new CardRecord { DateBegin = new DateTime(2010, 1, 1), DateEnd = new DateTime(2015, 1, 1) } };
             Assert.NotNull(card.ImageHint);
             Assert.Equal("Уволен", card.TextHint);
+
+            card.EmployeeRecords.Add(new CardRecord { DateBegin = new DateTime(2016, 1, 1) });
+            Assert.Equal("", card.Subdivision);
         }
     }
 }
