@@ -76,6 +76,11 @@ namespace Business.Tests
             var header = cells.Single(c => c.Row == 1 && c.Text == "Фамилия");
             Assert.Equal("Петров", cells.Single(c => c.Row == 3 && c.Column == header.Column).Text);
             Assert.Contains(cells, c => c.Row == 3 && c.Text == "Московская Одинцовский Одинцово  Маршала Жукова");
+
+            // Карточка без элементов списков занимает свою строку, и следующая ее не затирает
+            string two = Path.Combine(TestData.TempDir(), "two.xls");
+            Assert.Equal(2, new ExportManager(new ExportExcel(two), TestData.SubjectRf(), kladr, new List<Employee> { TestData.Employee("Сидоров"), employee }).Export());
+            Assert.Equal(new[] { "Сидоров", "Петров" }, ReadValues(two).Where(v => v == "Сидоров" || v == "Петров"));
         }
 
         [Fact]
