@@ -234,6 +234,7 @@ namespace ARM.Tests
         [InlineData("skill improvement", 5, false)]
         [InlineData("category", 6, true)]
         [InlineData("higher category", 6, false)]
+        [InlineData("current higher category", 6, false)]
         public void DocumentsOlderThanFiveYearsExpire(string kind, int yearsAgo, bool expired)
         {
             Employee card = Cards.Valid();
@@ -243,6 +244,8 @@ namespace ARM.Tests
             card.QualificationList[0].DateGet = date;
             if (kind == "higher category")
                 card.QualificationList[0].Category = Cards.Entry<QualificationCategory>(QualificationCategory.Higher);
+            if (kind == "current higher category")
+                card.QualificationList.Add(new Qualification { Category = Cards.Entry<QualificationCategory>(QualificationCategory.Higher), DateGet = DateTime.Today.AddYears(-1) });
             string message = null;
 
             bool result = kind == "certificate" ? card.IsCertificateEducationExpired(ref message)
