@@ -84,6 +84,8 @@ namespace MedStaff.ServerMode.Tests
                         Server.Send("SetEmployee", Converter.MigrateBack(card), Environment.MachineName);
                         ToolStripItem reload = App.Field<ToolStripItem>(f, "toolStripStatusLabel12");
                         reloadShown = reload.Visible;
+                        // Третья страница прежнего, более длинного списка: после обновления показывается первая
+                        ((Main)f).p_now = 3;
                         reload.PerformClick();
                         rows = ((DataGridView)f.Controls.Find("grid_main", true)[0]).Rows.Count;
                         f.Close();
