@@ -107,7 +107,9 @@ namespace MedStaff.ImportExport.Tests
         {
             App.Run(() => new List<Employee> { App.Card("Кузнецова", "112-233-445-95"), App.Card("Петрова", "123-456-789-01") }, app =>
             {
-                foreach (string format in new[] { "xml", "xls" })
+                // Период "сегодня - сегодня" берет карточки, измененные сегодня в любое время
+                app.Main.EmployeeList.ForEach(e => e.ChangeTime = System.DateTime.Today);
+                foreach (string format in new[] { "xml", "xls", "period" })
                 {
                     string file = app.Folder + "export." + format;
                     Form export = null;
@@ -117,6 +119,12 @@ namespace MedStaff.ImportExport.Tests
                         {
                             export = f;
                             App.Find<RadioButton>(f, format == "xml" ? "radioXmlFormat" : "radioExcellFormat").Checked = true;
+                            if (format == "period")
+                            {
+                                App.Find<RadioButton>(f, "radioXmlFormat").Checked = true;
+                                App.Find<RadioButton>(f, "radioExportWithParams").Checked = true;
+                                App.Find<RadioButton>(f, "radioParamCustomPeriod").Checked = true;
+                            }
                             App.Find<Button>(f, "btn_Export").PerformClick();
                             return true;
                         }
@@ -131,7 +139,7 @@ namespace MedStaff.ImportExport.Tests
                     App.Find<Button>(app.Main, "button5").PerformClick();
                 }
 
-                Assert.Equal(new[] { "Экспортировано 2 записей", "Экспортировано 2 записей" }, app.Messages);
+                Assert.Equal(new[] { "Экспортировано 2 записей", "Экспортировано 2 записей", "Экспортировано 2 записей" }, app.Messages);
                 List<Employee> xml = new List<Employee>();
                 SystemAdapter.ListXmlDeserialize(ref xml, "Employee", app.Folder + "export.xml");
                 Assert.Equal(app.Main.EmployeeList.Select(e => e.ID), xml.Select(e => e.ID));
