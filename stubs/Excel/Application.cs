@@ -1,5 +1,5 @@
 // Plain stand-in for the spreadsheet program (COM ProgId "Excel.Application"). It replaces the real
-// program only where it cannot be had (Mono/Linux): 002's wrapper (MedStaffBusiness.Excel) creates it
+// program only where it cannot be had (Mono/Linux): MedStaffBusiness's wrapper (MedStaffBusiness.Excel) creates it
 // through Interaction.CreateObject and reaches these members by name. It keeps the cells it is given and
 // writes them on SaveAs as a SpreadsheetML 2003 XML file.
 namespace Excel

@@ -1,5 +1,5 @@
 // Plain stand-in for the spreadsheet program (COM ProgId "Excel.Application"): a range of cells on a
-// sheet with the members 002's late-bound wrapper reaches by name (Range, Value, Text, Formula,
+// sheet with the members MedStaffBusiness's late-bound wrapper reaches by name (Range, Value, Text, Formula,
 // NumberFormat, Merge, Interior). Values are kept in the sheet's cells.
 namespace Excel
 {

@@ -1,4 +1,4 @@
-// Replacement of the outside library ServiceCore, written from its callers in 004_MedStaff/src/ARM.
+// Replacement of the outside library ServiceCore, written from its callers in MedStaff/src/ARM.
 using System;
 using System.Linq;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// Replacement of the outside library ARMCore, written from its callers (004_MedStaff/src/ARM).
+// Replacement of the outside library ARMCore, written from its callers (MedStaff/src/ARM).
 using System;
 using System.Globalization;
 using System.Windows;
