@@ -474,7 +474,7 @@ namespace MedStaff.ARM.Valid
                 error.AddError(new ValidationFieldError(value, "Не заполнено обязательное поле 'Страна (тип начала записи)'", "TypeInCountry"));
             }
 
-            if (value.TypeIn != null && (long?)value.TypeIn == 8 && value.TypeInGoIn == null)
+            if (value.TypeIn != null && (long?)value.TypeIn == RecordTypeIn.MoveInOrganization && value.TypeInGoIn == null)
             {
                 valid = false;
                 error.AddError(new ValidationFieldError(value, "Не заполнено обязательное поле 'Движение кадров внутри организации (Начало)'", "TypeInGoIn"));
