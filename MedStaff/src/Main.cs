@@ -1248,8 +1248,8 @@ namespace MedStaff
 							MSDBRequest request = new MSDBRequest();
 							request.Operation = @"SetUser";
 							request.Parameters = new object[2];
-							((object[])request.Parameters)[0] = Converter.MigrateUserBack(this.CurrentUser);
-							((object[])request.Parameters)[1] = Environment.MachineName;
+							request.Parameters[0] = Converter.MigrateUserBack(this.CurrentUser);
+							request.Parameters[1] = Environment.MachineName;
 							obj.SendRequest(request);
 						}
 						else
@@ -1320,7 +1320,7 @@ namespace MedStaff
 					MSDBRequest request = new MSDBRequest();
 					request.Operation = @"GetList";
 					request.Parameters = new object[1];
-					((object[])request.Parameters)[0] = System.Environment.MachineName;
+					request.Parameters[0] = System.Environment.MachineName;
 
 					MSDBResponse response = obj.SendRequest(request);
 					List<MSData.Employee> en = (List<MSData.Employee>)response.Result;
@@ -2195,8 +2195,8 @@ namespace MedStaff
 					MSDBRequest request = new MSDBRequest();
 					request.Operation = @"SetEmployee";
 					request.Parameters = new object[2];
-					((object[])request.Parameters)[0] = MedStaff.Utils.Converter.MigrateBack(FormAddEmployee.FormData);
-					((object[])request.Parameters)[1] = System.Environment.MachineName;
+					request.Parameters[0] = MedStaff.Utils.Converter.MigrateBack(FormAddEmployee.FormData);
+					request.Parameters[1] = System.Environment.MachineName;
 					obj.SendRequest(request);
 				}
 				else
@@ -2233,8 +2233,8 @@ namespace MedStaff
 					MSDBRequest request = new MSDBRequest();
 					request.Operation = @"GetEmployee";
 					request.Parameters = new object[2];
-					((object[])request.Parameters)[0] = new Guid(dsv.Row["ID"].ToString());
-					((object[])request.Parameters)[1] = System.Environment.MachineName;
+					request.Parameters[0] = new Guid(dsv.Row["ID"].ToString());
+					request.Parameters[1] = System.Environment.MachineName;
 					MSDBResponse response = obj.SendRequest(request);
 					if(response.Result != null)
 					{
@@ -2309,8 +2309,8 @@ namespace MedStaff
 						MSDBRequest request = new MSDBRequest();
 						request.Operation = @"SetEmployee";
 						request.Parameters = new object[2];
-						((object[])request.Parameters)[0] = MedStaff.Utils.Converter.MigrateBack(FormAddEmployee.FormData);
-						((object[])request.Parameters)[1] = System.Environment.MachineName;
+						request.Parameters[0] = MedStaff.Utils.Converter.MigrateBack(FormAddEmployee.FormData);
+						request.Parameters[1] = System.Environment.MachineName;
 						obj.SendRequest(request);
 					}
 					else
@@ -2338,8 +2338,8 @@ namespace MedStaff
 						MSDBRequest request = new MSDBRequest();
 						request.Operation = @"SetEmployee";
 						request.Parameters = new object[2];
-						((object[])request.Parameters)[0] = MedStaff.Utils.Converter.MigrateBack(frm.FormData);
-						((object[])request.Parameters)[1] = System.Environment.MachineName;
+						request.Parameters[0] = MedStaff.Utils.Converter.MigrateBack(frm.FormData);
+						request.Parameters[1] = System.Environment.MachineName;
 						obj.SendRequest(request);
 					}
 					else
@@ -2367,8 +2367,8 @@ namespace MedStaff
 						MSDBRequest request = new MSDBRequest();
 						request.Operation = @"SetEmployee";
 						request.Parameters = new object[2];
-						((object[])request.Parameters)[0] = MedStaff.Utils.Converter.MigrateBack(jobFormAdd.FormData);
-						((object[])request.Parameters)[1] = System.Environment.MachineName;
+						request.Parameters[0] = MedStaff.Utils.Converter.MigrateBack(jobFormAdd.FormData);
+						request.Parameters[1] = System.Environment.MachineName;
 						obj.SendRequest(request);
 					}
 					else
@@ -2398,8 +2398,8 @@ namespace MedStaff
 						MSDBRequest request = new MSDBRequest();
 						request.Operation = @"SetEmployee";
 						request.Parameters = new object[2];
-						((object[])request.Parameters)[0] = MedStaff.Utils.Converter.MigrateBack(skipWageForm.FormData);
-						((object[])request.Parameters)[1] = System.Environment.MachineName;
+						request.Parameters[0] = MedStaff.Utils.Converter.MigrateBack(skipWageForm.FormData);
+						request.Parameters[1] = System.Environment.MachineName;
 						obj.SendRequest(request);
 					}
 					else
@@ -2569,8 +2569,8 @@ namespace MedStaff
 					MSDBRequest request = new MSDBRequest();
 					request.Operation = @"SetUser";
 					request.Parameters = new object[2];
-					((object[])request.Parameters)[0] = MedStaff.Utils.Converter.MigrateUserBack(this.CurrentUser);
-					((object[])request.Parameters)[1] = Environment.MachineName;
+					request.Parameters[0] = MedStaff.Utils.Converter.MigrateUserBack(this.CurrentUser);
+					request.Parameters[1] = Environment.MachineName;
 					obj.SendRequest(request);
 					this.label1.Refresh();
 				}
@@ -2730,8 +2730,8 @@ namespace MedStaff
 							MSDBRequest request = new MSDBRequest();
 							request.Operation = @"TryBlock";
 							request.Parameters = new object[2];
-							((object[])request.Parameters)[0] = this.EmployeeList[iter].ID;
-							((object[])request.Parameters)[1] = System.Environment.MachineName;
+							request.Parameters[0] = this.EmployeeList[iter].ID;
+							request.Parameters[1] = System.Environment.MachineName;
 							MSDBResponse response = obj.SendRequest(request);
 							if(response.Result.ToString().Length == 0)
 							{
@@ -2755,8 +2755,8 @@ namespace MedStaff
 						MSDBRequest request = new MSDBRequest();
 						request.Operation = @"DeleteEmployees";
 						request.Parameters = new object[2];
-						((object[])request.Parameters)[0] = delList;
-						((object[])request.Parameters)[1] = System.Environment.MachineName;
+						request.Parameters[0] = delList;
+						request.Parameters[1] = System.Environment.MachineName;
 						obj.SendRequest(request);
 					}
 					else
@@ -3024,7 +3024,7 @@ namespace MedStaff
 							MSDBRequest request = new MSDBRequest();
 							request.Operation = @"GetList";
 							request.Parameters = new object[1];
-							((object[])request.Parameters)[0] = System.Environment.MachineName;
+							request.Parameters[0] = System.Environment.MachineName;
 							
 							MSDBResponse response = obj.SendRequest(request);
 							List<MSData.Employee> e2 = (List<MSData.Employee>)response.Result;
@@ -3060,7 +3060,7 @@ namespace MedStaff
 			MSDBRequest request = new MSDBRequest();
 			request.Operation = @"GetList";
 			request.Parameters = new object[1];
-			((object[])request.Parameters)[0] = System.Environment.MachineName;
+			request.Parameters[0] = System.Environment.MachineName;
 			
 			MSDBResponse response = obj.SendRequest(request);
 			List<MSData.Employee> e2 = (List<MSData.Employee>)response.Result;
