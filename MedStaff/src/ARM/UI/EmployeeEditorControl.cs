@@ -109,7 +109,10 @@ namespace MedStaff.ARM.UI
                 control.IsChanged = false;
                 control.DataContext = newValue;
                 control.OnEmployeeChanged();
-                control.CheckWarnings();
+                if (newValue == null)
+                    control.Warning = null;
+                else
+                    control.CheckWarnings();
             }
         }
 

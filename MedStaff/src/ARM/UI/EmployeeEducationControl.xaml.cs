@@ -151,12 +151,6 @@ namespace MedStaff.ARM.UI
 
 		protected override void CheckWarnings()
 		{
-			if (Employee == null)
-			{
-				Warning = null;
-				return;
-			}
-
 			var employee = Employee.__Model;
 			var sb = new StringBuilder();
 
