@@ -581,6 +581,7 @@ namespace MedStaff
             var id = Exists(SystemVariables.MainForm.EmployeeList, employeeCopy);
             if (id != Guid.Empty)
             {
+                employeeCopy.ID = id;
                 if (yestoall)
                 {
                     employeeCopy.Import = false;
@@ -611,7 +612,6 @@ namespace MedStaff
                     }
                     else
                     {
-                        employeeCopy.ID = id;
                         Replace(SystemVariables.MainForm.EmployeeList, employeeCopy);
                     }
                 }
@@ -650,7 +650,6 @@ namespace MedStaff
                             }
                             else
                             {
-                                employeeCopy.ID = id;
                                 Replace(SystemVariables.MainForm.EmployeeList, employeeCopy);
                             }
                         }
@@ -683,7 +682,6 @@ namespace MedStaff
                             }
                             else
                             {
-                                employeeCopy.ID = id;
                                 Replace(SystemVariables.MainForm.EmployeeList, employeeCopy);
                             }
                         }
