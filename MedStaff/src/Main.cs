@@ -3065,6 +3065,7 @@ namespace MedStaff
 			MSDBResponse response = obj.SendRequest(request);
 			List<MSData.Employee> e2 = (List<MSData.Employee>)response.Result;
 			this.EmployeeList = MedStaff.Utils.Converter.MigrateList(e2);
+			this.p_total = Math.Ceiling(this.EmployeeList.Count/this.p_by);
 			
 			SetGridItems(EmployeeList);
 		}

@@ -50,6 +50,7 @@ namespace MedStaff.ServerMode.Tests
         {
             Employee card = (Employee)Fill(typeof(Employee), "Employee");
             int rows = -1;
+            string page = null;
             bool reloadShown = false;
             App.Run(app =>
             {
@@ -84,10 +85,12 @@ namespace MedStaff.ServerMode.Tests
                         Server.Send("SetEmployee", Converter.MigrateBack(card), Environment.MachineName);
                         ToolStripItem reload = App.Field<ToolStripItem>(f, "toolStripStatusLabel12");
                         reloadShown = reload.Visible;
-                        // Третья страница прежнего, более длинного списка: после обновления показывается первая
+                        // Третья страница прежнего, более длинного списка: после обновления показывается первая из числа страниц нового
+                        ((Main)f).p_total = 3;
                         ((Main)f).p_now = 3;
                         reload.PerformClick();
                         rows = ((DataGridView)f.Controls.Find("grid_main", true)[0]).Rows.Count;
+                        page = App.Field<ToolStripItem>(f, "toolStripStatusLabel9").Text;
                         f.Close();
                     }
                     return true;
@@ -98,6 +101,7 @@ namespace MedStaff.ServerMode.Tests
             Assert.Equal("Петров Пётр Петрович", ((MSData.User)Server.Send("Validate", Server.NewLogin, Server.Password)).FIO);
             Assert.True(reloadShown);
             Assert.Equal(1, rows);
+            Assert.Equal("Страница 1 из 1", page);
         }
 
         [Fact]
