@@ -956,6 +956,10 @@ namespace MedStaff
 
         private void образованиеToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (tree_outer.SelectedNode == null)
+            {
+                return;
+            }
             var em = (MedStaff.Domain.Employee)tree_outer.SelectedNode.Tag;
             var frm = new Form_Education(em);
             if (DialogResult.OK == frm.ShowDialog())
@@ -970,6 +974,10 @@ namespace MedStaff
 
         private void личноеДелоToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (tree_outer.SelectedNode == null)
+            {
+                return;
+            }
             var em = (MedStaff.Domain.Employee)tree_outer.SelectedNode.Tag;
             var frm = new Form_Card(em);
             if (DialogResult.OK == frm.ShowDialog())

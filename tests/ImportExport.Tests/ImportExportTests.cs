@@ -55,6 +55,69 @@ namespace MedStaff.ImportExport.Tests
         }
 
         /// <summary>
+        /// Меню дерева источника "Образование" и "Личное дело": без выбранной карточки окно импорта остается открытым, с выбранной открывается форма карточки
+        /// </summary>
+        [Fact]
+        public void SourceTreeMenuOpensFormsOnlyForSelectedCard()
+        {
+            App.Run(() => new List<Employee>(), app =>
+            {
+                string file = app.Folder + "staff.xml";
+                SystemAdapter.ListXmlSerialize(new List<Employee> { App.Card("Кузнецова", "112-233-445-95") }, "Employee", file);
+                List<string> opened = new List<string>();
+                bool open = false;
+                app.Dialogs = f =>
+                {
+                    if (f is Form_Import)
+                    {
+                        App.Find<Button>(f, "btn_newSource").PerformClick();
+                        TreeView tree = App.Find<TreeView>(f, "tree_outer");
+                        ToolStripItem[] items = { App.Field<ToolStripItem>(f, "образованиеToolStripMenuItem"), App.Field<ToolStripItem>(f, "личноеДелоToolStripMenuItem") };
+                        try
+                        {
+                            foreach (ToolStripItem item in items)
+                            {
+                                tree.SelectedNode = null;
+                                item.PerformClick();
+                            }
+                            open = f.Visible && !f.IsDisposed;
+                        }
+                        catch (System.NullReferenceException)
+                        {
+                            // Исключение в обработчике меню закрыло бы программу
+                        }
+                        foreach (ToolStripItem item in items)
+                        {
+                            tree.SelectedNode = tree.Nodes[0];
+                            item.PerformClick();
+                        }
+                        f.Close();
+                        return true;
+                    }
+                    if (f is Form_Source)
+                    {
+                        App.Find<TextBox>(f, "txt_Path").Text = file;
+                        App.Find<Button>(f, "btn_Create").PerformClick();
+                        f.Close();
+                        return true;
+                    }
+                    if (f is Form_Education || f is Form_Card)
+                    {
+                        opened.Add(f.GetType().Name);
+                        f.Close();
+                        return true;
+                    }
+                    return false;
+                };
+
+                App.Find<Button>(app.Main, "button7").PerformClick();
+
+                Assert.True(open);
+                Assert.Equal(new[] { "Form_Education", "Form_Card" }, opened);
+            });
+        }
+
+        /// <summary>
         /// Карточки без СНИЛС (документ с ID 9) не считаются одной и той же: импорт добавляет новую, не спрашивая о замене
         /// </summary>
         [Fact]
