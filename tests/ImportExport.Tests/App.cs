@@ -69,6 +69,16 @@ namespace MedStaff.Tests
         }
 
         /// <summary>
+        /// Ответ окну нового источника: файл и кнопка "Создать"
+        /// </summary>
+        public static void AnswerSourceForm(Form source, string file)
+        {
+            Find<TextBox>(source, "txt_Path").Text = file;
+            Find<Button>(source, "btn_Create").PerformClick();
+            source.Close();
+        }
+
+        /// <summary>
         /// Ответ диалогу выбора файла (под Mono это окно программы Mono): имя файла и кнопка сохранения/открытия
         /// </summary>
         public static void AnswerFileDialog(FileDialog dialog, string file)

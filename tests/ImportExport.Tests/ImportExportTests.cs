@@ -34,9 +34,7 @@ namespace MedStaff.ImportExport.Tests
                     }
                     if (f is Form_Source)
                     {
-                        App.Find<TextBox>(f, "txt_Path").Text = file;
-                        App.Find<Button>(f, "btn_Create").PerformClick();
-                        f.Close();
+                        App.AnswerSourceForm(f, file);
                         return true;
                     }
                     return false;
@@ -96,9 +94,7 @@ namespace MedStaff.ImportExport.Tests
                     }
                     if (f is Form_Source)
                     {
-                        App.Find<TextBox>(f, "txt_Path").Text = file;
-                        App.Find<Button>(f, "btn_Create").PerformClick();
-                        f.Close();
+                        App.AnswerSourceForm(f, file);
                         return true;
                     }
                     if (f is Form_Education || f is Form_Card)
@@ -144,9 +140,7 @@ namespace MedStaff.ImportExport.Tests
                     }
                     if (f is Form_Source)
                     {
-                        App.Find<TextBox>(f, "txt_Path").Text = file;
-                        App.Find<Button>(f, "btn_Create").PerformClick();
-                        f.Close();
+                        App.AnswerSourceForm(f, file);
                         return true;
                     }
                     if (f is Form_Alert)
