@@ -93,8 +93,7 @@ namespace MedStaff.Domain
         }
 
         /// <summary>
-        /// This uses the "RP" code, and RecordPost uses "RP" as well, so the two cannot be told
-        /// apart by code alone.
+        /// Вид должности
         /// </summary>
         [ExcelName("Вид должности")]
         [BarCode("RP", ElementType.Link)]
@@ -343,9 +342,9 @@ namespace MedStaff.Domain
         }
 
         /// <summary>
-        /// Duplicates the "RP" code used on RecrodPosition.
+        /// Должность
         /// </summary>
-        [BarCode("RP", ElementType.Link)]
+        [BarCode("RPO", ElementType.Link)]
         [ExcelName("Должность")]
         public Post RecordPost { get; set; }
 

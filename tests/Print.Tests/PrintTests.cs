@@ -21,6 +21,7 @@ namespace MedStaff.Print.Tests
             App.Run(() =>
             {
                 Employee e = App.Card("Кузнецова", "Анна", "Викторовна", false);
+                e.EmployeeRecords[0].RecrodPosition = App.First<Dictionaries.Position>("m_PositionList");
                 // Награды удлиняют текст кода больше 1200 знаков: он делится на несколько изображений
                 for (int i = 1; i <= 8; i++)
                 {
@@ -43,6 +44,8 @@ namespace MedStaff.Print.Tests
                 string encoded = (string)typeof(Html.HtmlBuilder).GetMethod("Obfuscate", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { card });
                 Assert.Equal(encoded, text);
                 Assert.Contains("<SU>" + Html.HtmlBuilder.StringToHex("Кузнецова") + "</SU>", text);
+                // Вид должности и должность записи идут под разными метками
+                Assert.Single(Regex.Matches(text, "<RP>").Cast<Match>());
             });
         }
 
