@@ -67,6 +67,16 @@ namespace ARM.Tests
             Assert.False(Validator.Instance.IsValid(card));
         }
 
+        [Fact]
+        public void EditedCardIsMarkedChangedUntilSaved()
+        {
+            var model = new MedStaff.ARM.Model.EmployeeModel(Cards.Valid());
+            model.__Model.General.Surname = "Петрова";
+            Assert.True(model.__IsChanged);
+            model.__IsChanged = false;
+            Assert.False(model.__IsChanged);
+        }
+
         [Theory]
         [InlineData("surname", "General.Surname: Неверные символы в фамилии")]
         [InlineData("name", "General.Name: Не заполнено обязательное поле 'Имя'")]

@@ -202,19 +202,22 @@ namespace MedStaff.ARM.Model
 			}
 
 			// Attached last, and nothing above raises PropertyChanged, so a freshly built instance
-			// starts with __IsChanged false. After this, every notification from any source marks
-			// the record as modified.
+			// starts with __IsChanged false. After this, every notification from any source but
+			// __IsChanged itself marks the record as modified.
 			this.PropertyChanged += (s, e) =>
 			{
-				__IsChanged = true;
+				if (e.PropertyName != "__IsChanged")
+				{
+					__IsChanged = true;
+				}
 			};
 
 		}
 
 
 		/// <summary>
-		/// Raises only when the value actually changes. That guard ends the re-entry when the
-		/// "__IsChanged" notification comes back into the handler above and sets true again.
+		/// Raises only when the value actually changes; the handler above lets its own
+		/// "__IsChanged" notification pass, so the flag may be set back to false.
 		/// </summary>
 		public bool __IsChanged
 		{
