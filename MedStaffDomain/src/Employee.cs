@@ -66,7 +66,6 @@ namespace MedStaff.Domain
         /// Табельный номер
         /// </summary>
         [BarCode("TN", ElementType.Value, true)]
-        [ParusSynonym("/Сотрудник/ФИО/Фамилия")]
         [ExcelName("Табельный номер")]
         public string TabelNumber { get; set; }
 
@@ -100,7 +99,7 @@ namespace MedStaff.Domain
         /// <summary>
         /// Фамилия
         /// </summary>
-        [ParusSynonym("/Сотрудник/ФИО/Отчество")]
+        [ParusSynonym("/Сотрудник/ФИО/Фамилия")]
         [ExcelName("Фамилия")]
         [BarCode("SU", ElementType.Value, true)]
         public string Surname { get; set; }
@@ -110,6 +109,7 @@ namespace MedStaff.Domain
         /// </summary>
         [ExcelName("Отчество")]
         [BarCode("PA", ElementType.Value, true)]
+        [ParusSynonym("/Сотрудник/ФИО/Отчество")]
         public string Patroname { get; set; }
 
 
